@@ -1280,7 +1280,7 @@ namespace SelriNia.Podium
 		}
 		private void mnuSetupDataLogger_OnClick(object sender, EventArgs e)
 		{
-			if(SelriNia.Common.ProgramSettings.IsSystemLapTimer)
+			if(SelriNia.Podium.ProgramSettings.IsSystemLapTimer)
 			{
 				RCA40DataTransferDialog ReadParameters = new RCA40DataTransferDialog();
 					ReadParameters.Action = RCA40DataTransferDialog.DataTransfer.ReadParameters;
