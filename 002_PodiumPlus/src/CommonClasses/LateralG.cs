@@ -12,12 +12,26 @@ namespace SelriNia.Podium
         {
         }
 
+        public LateralG(int bits)
+            : base(bits)
+        {
+        }
+
         /// <summary>
         /// Gets the calibrated value of this instance.
         /// </summary>
         public float Value
         {
             get { return (m_bits - LateralGInput.Zero) * LateralGInput.Scale; }
+        }
+
+        /// <summary>
+        /// Subtracts one sample from another.
+        /// </summary>
+        /// <returns>Result of subtraction.</returns>
+        public static LateralG operator -(LateralG left, LateralG right)
+        {
+            return new LateralG(left.Bits - right.Bits + LateralGInput.Zero);
         }
 
         /// <summary>

@@ -12,12 +12,26 @@ namespace SelriNia.Podium
         {
         }
 
+        public LongitudinalG(int bits)
+            : base(bits)
+        {
+        }
+
         /// <summary>
         /// Gets the calibrated value of this instance.
         /// </summary>
         public float Value
         {
             get { return (m_bits - LongitudinalGInput.Zero) * LongitudinalGInput.Scale; }
+        }
+
+        /// <summary>
+        /// Subtracts one sample from another.
+        /// </summary>
+        /// <returns>Result of subtraction.</returns>
+        public static LongitudinalG operator -(LongitudinalG left, LongitudinalG right)
+        {
+            return new LongitudinalG(left.Bits - right.Bits + LongitudinalGInput.Zero);
         }
 
         /// <summary>

@@ -22,14 +22,17 @@ namespace SelriNia.Podium
 		public string Circuit
 		{
 			get{return m_circuit;}
+			set{m_circuit = value;}
 		}
 		public string Session
 		{
 			get{return m_session;}
+			set{m_session = value;}
 		}
 		public LapInfo Lap
 		{
 			get{return m_lap;}
+			set{m_lap = value;}
 		}
 
 		/// <summary>
