@@ -27,6 +27,16 @@ namespace SelriNia.Podium
 		private const int LEGEND_BOX_HEIGHT = 10;
 
 		/// <summary>
+		/// Creates the header band at the top of the page frame
+		/// </summary>
+		/// <param name="frame">Page frame for printing</param>
+		public HeaderLayout( Rectangle frame )
+		{
+			m_frame = new Rectangle( frame.Left, frame.Top + HEADER_FRAME_TOP, frame.Width, HEADER_FRAME_HEIGHT );
+			ResMgr = new System.Resources.ResourceManager( "SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly );
+		}
+
+		/// <summary>
 		/// Draws the SelriNia logo and required information about the lap(s) to be plotted on a graph
 		/// </summary>
 		/// <param name="g">Graphics context for printing/previewing</param>
