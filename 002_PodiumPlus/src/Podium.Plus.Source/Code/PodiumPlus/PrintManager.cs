@@ -97,7 +97,7 @@ namespace SelriNia.Podium
 			m_document.EndPrint+=new PrintEventHandler(this.OnEndPrint);
 
 			// define default page margins in printer units
-			int margins=(int)PrinterUnitConvert.Convert(PAGE_MARGIN,PrinterUnit.Display,PrinterUnit.ThousandthsOfAnInch);
+			int margins=(int)PrinterUnitConvert.Convert(PAGE_MARGIN,PrinterUnit.ThousandthsOfAnInch,PrinterUnit.Display);
 			m_document.DefaultPageSettings.Margins.Top=margins;
 			m_document.DefaultPageSettings.Margins.Bottom=margins;
 			m_document.DefaultPageSettings.Margins.Left=margins;
