@@ -1133,6 +1133,7 @@ namespace SelriNia.Podium
 				{
 					LapSpecification ls = MainForm.CurrentLap;
 					ls.Circuit = newCircuit;
+					ls.Session = ls.Session.Replace(oldCircuit, newCircuit);
 					MainForm.CurrentLap = ls;
 				}
 
@@ -1140,7 +1141,7 @@ namespace SelriNia.Podium
 				{
 					LapSpecification ls = MainForm.ReferenceLap;
 					ls.Circuit = newCircuit;
-					ls.Session.Replace(oldCircuit, newCircuit);
+					ls.Session = ls.Session.Replace(oldCircuit, newCircuit);
 					MainForm.ReferenceLap = ls;
 				}
 
