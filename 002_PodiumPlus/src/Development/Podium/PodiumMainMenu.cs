@@ -229,7 +229,7 @@ namespace SelriNia.Podium
 						RCA40DumpFile DumpFile = new RCA40DumpFile(fileName);
 						// add session
 						SaveSessionDataDialog SSD = new SaveSessionDataDialog(DumpFile.ToSessionFile());
-							fileName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+							fileName = fileName.Substring(fileName.LastIndexOfAny(new char[] {'\\', '/'}) + 1);
 							SSD.Session = fileName.Substring(0, fileName.LastIndexOf("."));
 						if(SSD.ShowDialog() == DialogResult.OK)
 						{
