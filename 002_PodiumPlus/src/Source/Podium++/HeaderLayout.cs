@@ -44,7 +44,7 @@ namespace SelriNia.Podium
 		{
 			// Load SelriNia logo
 
-			Image image = Image.FromFile( ProgramSettings.WorkingDirectory + @"\polylogic.jpg" );
+			Image image = Image.FromFile( Path.Combine( ProgramSettings.WorkingDirectory, "polylogic.jpg" ) );
 			
 			// Draw SelriNia logo
 
