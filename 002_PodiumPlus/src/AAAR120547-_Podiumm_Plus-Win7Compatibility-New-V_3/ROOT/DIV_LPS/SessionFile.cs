@@ -105,7 +105,7 @@ public class SessionFile
 		{
 		get
 			{
-			string path = m_filename.Substring(0,m_filename.LastIndexOf("\\")+1);
+			string path = m_filename.Substring(0,m_filename.LastIndexOfAny(new char[] {'\\', '/'})+1);
 			return path;
 			}
 		}
@@ -120,7 +120,7 @@ public class SessionFile
 		{
 		get
 			{
-			int start = m_filename.LastIndexOf("\\") + 1;
+			int start = m_filename.LastIndexOfAny(new char[] {'\\', '/'}) + 1;
 			int length = m_filename.LastIndexOf(".");
 
 			return m_filename.Substring(start,length-start);
