@@ -820,9 +820,10 @@ namespace SelriNia.Podium
                     m_output[1, 5] = m_input[0x02, 0x06]; // cumoff_cntr.ms
                     m_output[1, 6] = 0;                   // RESERVED
                     m_output[1, 8] = m_input[0x02, 0x07]; // cumsoftflt
-                    m_output[1, 9] = m_input[0x02, 0x02]; // d1minlaps
-                    m_output[1, 10] = m_input[0x02, 0x03]; // d2minoff
-                    m_output[1,11] = m_input[0x02, 0x04]; // d3minsoft
+                    m_output[1, 9] = m_input[0x01, 0x01]; // d1minlaps
+                    m_output[1, 10] = m_input[0x02, 0x02]; // d2minoff
+                    m_output[1,11] = m_input[0x02, 0x03]; // d3minsoft
+                    m_output[1, 12] = m_input[0x02, 0x04];
 
                     m_output[3, 1] = m_input[0x03, 0x06]; // d4hardflt
 
