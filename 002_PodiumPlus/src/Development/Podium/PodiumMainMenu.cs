@@ -1300,8 +1300,8 @@ namespace SelriNia.Podium
 					if(ReadParameters.ShowDialog() == DialogResult.OK)
 					{
 						SetupSWIS10Dialog EditParameters = new SetupSWIS10Dialog();
-							EditParameters.Parameters = ReadParameters.Parameters;
 							EditParameters.SerialNumber = ReadParameters.SerialNumber;
+							EditParameters.Parameters = ReadParameters.Parameters;
 							EditParameters.ShowDialog();
 					}
 			}

@@ -377,6 +377,7 @@ namespace SelriNia.Podium
 					case DataTransfer.ReadParameters:
 						// Show status message
 						lblStatus.Text = ResMgr.GetString("lblStatusReadingParameters");
+						ReadSerialNumber();
 						recordcount = SendReadCommand(READ_PARAMS_COMMAND);
 						parameters = ReadData(recordcount);
 						// Trim excess bytes
