@@ -948,7 +948,7 @@ namespace SelriNia.Podium
 					SerialPort.Input(out input);
 
 					// Determine total number of blocks to transmit
-					int length = m_hexfile.MaxAddress - PROGRAM_START_ADDRESS;
+					int length = m_hexfile.MaxAddress + 1 - PROGRAM_START_ADDRESS;
 					int blocks;
 					if((length % TX_BLOCK_SIZE) == 0)
 					{
