@@ -15,10 +15,9 @@ using Xunit;
 
 namespace SelriNia.Podium.Tests
 {
-	[Collection("ProgramSettings")]
 	public class DataLoggerTests : IDisposable
 	{
-		readonly string m_folder = Path.Combine(Path.GetTempPath(), "logger" + Guid.NewGuid().ToString("N"));
+		readonly string m_folder = TestHost.NewDataPath();	// also the working folder, where COM<n> is
 		readonly string m_cwd = Directory.GetCurrentDirectory();
 		readonly List<string> m_output = new List<string>();	// what the logger printed
 		readonly List<string> m_messages = new List<string>();	// message boxes and other forms closed
@@ -26,9 +25,7 @@ namespace SelriNia.Podium.Tests
 
 		public DataLoggerTests()
 		{
-			Directory.CreateDirectory(m_folder);
 			Directory.SetCurrentDirectory(m_folder);
-			ProgramSettings.DataPath = m_folder + "/";
 		}
 
 		public void Dispose()
