@@ -113,6 +113,11 @@ namespace SelriNia.Podium.Tests
 			form.Close();
 		}
 
+		static string Text(string key)
+		{
+			return new System.Resources.ResourceManager("SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly).GetString(key);
+		}
+
 		static Control Find(Form form, string name)
 		{
 			return form.Controls.Find(name, true)[0];
@@ -322,7 +327,7 @@ namespace SelriNia.Podium.Tests
 			DialogResult result = DialogResult.None;
 			Drive(delegate { result = transfer.ShowDialog(); });
 			Assert.Equal(DialogResult.Abort, result);
-			Assert.Single(m_messages);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("errDownloadFailed") + Text("errOpeningPort") }, m_messages);
 		}
 
 		[Fact]
@@ -356,7 +361,7 @@ namespace SelriNia.Podium.Tests
 
 			new LapExplorerTabPage();
 			Drive(delegate { new PodiumMainMenu().GetToolBarMenuItem(0).PerformClick(); });
-			Assert.Equal(new[] { "MessageBoxForm: " + new System.Resources.ResourceManager("SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly).GetString("msgLicenceRequired") }, m_messages);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("msgLicenceRequired") }, m_messages);
 		}
 	}
 }
