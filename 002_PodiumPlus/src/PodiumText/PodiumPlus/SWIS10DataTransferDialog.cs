@@ -377,6 +377,7 @@ namespace SelriNia.Podium
 					case DataTransfer.ReadParameters:
 						// Show status message
 						lblStatus.Text = ResMgr.GetString("lblStatusReadingParameters");
+						ReadSerialNumber();
 						recordcount = SendReadCommand(READ_PARAMS_COMMAND);
 						parameters = ReadData(recordcount);
 						// Trim excess bytes
@@ -947,7 +948,7 @@ namespace SelriNia.Podium
 					SerialPort.Input(out input);
 
 					// Determine total number of blocks to transmit
-					int length = m_hexfile.MaxAddress - PROGRAM_START_ADDRESS;
+					int length = m_hexfile.MaxAddress + 1 - PROGRAM_START_ADDRESS;
 					int blocks;
 					if((length % TX_BLOCK_SIZE) == 0)
 					{
