@@ -101,6 +101,7 @@ namespace SelriNia.Podium
 	{
 		public override Type BindToType(string AssemblyName, String TypeName) 
 		{
+			if (TypeName.StartsWith("System.")) return null;
 			return typeof(CircuitMap);
 		}	
 	}
