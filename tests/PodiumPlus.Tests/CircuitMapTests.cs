@@ -1,0 +1,100 @@
+// Circuit map: CircuitMap built from a lap, map.dat round trip, rotation.
+using System;
+using System.Drawing;
+using System.IO;
+using Xunit;
+
+namespace SelriNia.Podium.Tests
+{
+	public class CircuitMapTests
+	{
+		const int Samples = 400;
+		const float Circumference = 400f;
+
+		// A lap round a circle at 20 m/s; raw lateral G of zero 128 +/- bits, with the gain 10% too high.
+		static CircuitMap CircleLap(int bits)
+		{
+			float speed = 20f;
+			double radius = Circumference / (2 * Math.PI);
+			float scale = (float)(speed * speed / radius / (10 * CircuitMap.GRAVITY_IN_METRES_PER_SECOND) * 1.1);
+			float[] speeds = new float[Samples];
+			int[] acceleration = new int[Samples];
+			for (int i = 0; i < Samples; i++) { speeds[i] = speed; acceleration[i] = 128 + bits; }
+			return new CircuitMap(speeds, acceleration, Circumference / Samples, 128, scale);
+		}
+
+		// The map's points in metres.
+		static PointF[] Metres(CircuitMap map)
+		{
+			return map.Points(0, 0, map.MaximumX - map.MinimumX, map.MaximumY - map.MinimumY);
+		}
+
+		static double Distance(PointF a, PointF b)
+		{
+			return Math.Sqrt((a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y));
+		}
+
+		[Fact]
+		public void CircleLapGivesClosedMapOfItsCircumference()
+		{
+			CircuitMap map = CircleLap(10);
+			PointF[] points = Metres(map);
+			double diameter = Circumference / Math.PI;
+
+			Assert.Equal(Circumference, map.Length);
+			Assert.InRange(map.MaximumX - map.MinimumX, diameter - 0.5, diameter + 0.5);
+			Assert.InRange(map.MaximumY - map.MinimumY, diameter - 0.5, diameter + 0.5);
+			Assert.InRange(Distance(points[Samples - 1], points[0]), 0.9, 1.1);
+		}
+
+		[Fact]
+		public void RightHandedLapTurnsRightNotMirrored()
+		{
+			PointF[] left = Metres(CircleLap(10));
+			PointF[] right = Metres(CircleLap(-10));
+			Func<PointF[], double> turn = p => (p[1].X - p[0].X) * (p[2].Y - p[1].Y) - (p[1].Y - p[0].Y) * (p[2].X - p[1].X);
+
+			Assert.True(turn(left) > 0);
+			Assert.True(turn(right) < 0);
+		}
+
+		[Fact]
+		public void MapWithSegmentsSurvivesMapDat()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(Path.Combine(folder, "Circle"));
+			ProgramSettings.DataPath = folder + "/";
+			CircuitMap map = CircleLap(10);
+			CircuitMapFile file = new CircuitMapFile("Circle");
+			file.Map = map;
+			file.Segments[0] = new MapSegment(10f, 50f);
+			for (int i = 1; i < CircuitMapFile.MAX_SEGMENTS; i++)
+				file.Segments[i] = i % 2 == 0 ? new MapSegment(0f, 0f) : null;
+			file.Write();
+
+			CircuitMapFile read = new CircuitMapFile("Circle");
+			read.Read();
+			MapSegmentList list = new MapSegmentList();
+			list.AddRange(read.Segments);
+
+			Assert.Equal(Metres(map), Metres(read.Map));
+			Assert.Equal(50f, ((MapSegment)Assert.Single(list)).End);
+			Directory.Delete(folder, true);
+		}
+
+		[Fact]
+		public void RotationTurnsTheExtents()
+		{
+			CircuitMap map = CircleLap(10);
+			float minx = map.MinimumX, maxx = map.MaximumX, maxy = map.MaximumY;
+
+			map.Angle = 90;
+			map.Angle = 90;
+
+			Assert.Equal(90, map.Angle);
+			Assert.InRange(map.MinimumX, -maxy - 0.01, -maxy + 0.01);
+			Assert.InRange(map.MinimumY, minx - 0.01, minx + 0.01);
+			Assert.InRange(map.MaximumY, maxx - 0.01, maxx + 0.01);
+		}
+	}
+}
