@@ -61,9 +61,8 @@ namespace SelriNia.Podium.Tests
 		[Fact]
 		public void MapWithSegmentsSurvivesMapDat()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			Directory.CreateDirectory(Path.Combine(folder, "Circle"));
-			ProgramSettings.DataPath = folder + "/";
+			string folder = TestHost.NewDataPath();
+			Directory.CreateDirectory(folder + "Circle");
 			CircuitMap map = CircleLap(10);
 			CircuitMapFile file = new CircuitMapFile("Circle");
 			file.Map = map;
