@@ -12,6 +12,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SelriNia.Common;
 using Xunit;
+using static SelriNia.Podium.Tests.TestHost;
 
 namespace SelriNia.Podium.Tests
 {
@@ -20,7 +21,6 @@ namespace SelriNia.Podium.Tests
 		readonly string m_folder = TestHost.NewDataPath();	// also the working folder, where COM<n> is
 		readonly string m_cwd = Directory.GetCurrentDirectory();
 		readonly List<string> m_output = new List<string>();	// what the logger printed
-		readonly List<string> m_messages = new List<string>();	// message boxes and other forms closed
 		Process m_logger;
 
 		public DataLoggerTests()
@@ -73,67 +73,16 @@ namespace SelriNia.Podium.Tests
 			}
 		}
 
-		// Runs the action while a timer answers each form that opens: step(form), or Answer(form).
-		void Drive(Action action, Func<Form, bool> step = null)
+		// Drives the action as TestHost.Drive does, clicking OK in the transfer dialogs.
+		static void Drive(Action action, Func<Form, bool> step = null)
 		{
-			HashSet<Form> seen = new HashSet<Form>();
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
+			TestHost.Drive(action, delegate(Form form)
 			{
-				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-				{
-					if (form.Visible && seen.Add(form))
-					{
-						form.BeginInvoke(new MethodInvoker(delegate { if (step == null || !step(form)) Answer(form); }));
-					}
-				}
-			};
-			timer.Start();
-			try
-			{
-				action();
-			}
-			finally
-			{
-				timer.Dispose();
-			}
-		}
-
-		// Clicks OK in the transfer dialogs; closes any other form and notes its text.
-		void Answer(Form form)
-		{
-			if (form is RCA40DataTransferDialog || form is SWIS10DataTransferDialog)
-			{
+				if (step != null && step(form)) return true;
+				if (!(form is RCA40DataTransferDialog || form is SWIS10DataTransferDialog)) return false;
 				Click(form, "btnOK");
-				return;
-			}
-			FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-			m_messages.Add(form.GetType().Name + ": " + (text != null ? text.GetValue(form) : form.Text));
-			form.Close();
-		}
-
-		static string Text(string key)
-		{
-			return new System.Resources.ResourceManager("SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly).GetString(key);
-		}
-
-		static Control Find(Form form, string name)
-		{
-			return form.Controls.Find(name, true)[0];
-		}
-
-		static void Click(Form form, string name)
-		{
-			((Button)Find(form, name)).PerformClick();
-		}
-
-		// Opens a menu of the main menu as a click on it would, then clicks its item.
-		static void MenuClick(int menu, int item)
-		{
-			MenuItem top = new PodiumMainMenu().MenuItems[menu];
-			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(top, new object[] { EventArgs.Empty });
-			top.MenuItems[item].PerformClick();
+				return true;
+			});
 		}
 
 		static void Put(byte[] data, int at, params int[] bytes)
@@ -177,7 +126,7 @@ namespace SelriNia.Podium.Tests
 				Click(form, "btnOK");
 				return true;
 			});
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.Equal(2, driver);
 			byte[] written = File.ReadAllBytes(LoggerFile("params.bin"));
 			Assert.Equal(new byte[] { 5, 7, 3 }, written.Skip(18).Take(3));
@@ -199,7 +148,7 @@ namespace SelriNia.Podium.Tests
 				Click(form, "btnOK");
 				return true;
 			});
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.EndsWith(" 1234", serial);
 			Assert.Equal(30, hold);
 			byte[] written = File.ReadAllBytes(LoggerFile("params.bin"));
@@ -250,7 +199,7 @@ namespace SelriNia.Podium.Tests
 			transfer.Action = RCA40DataTransferDialog.DataTransfer.MemoryDump;
 			DialogResult result = DialogResult.None;
 			Drive(delegate { result = transfer.ShowDialog(); });
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(image, File.ReadAllBytes(LoggerFile("RCA40.dmp")));
 			Assert.Equal(6, File.ReadAllBytes(LoggerFile("params.bin"))[18]);	// session counted on
@@ -283,7 +232,7 @@ namespace SelriNia.Podium.Tests
 			transfer.Action = SWIS10DataTransferDialog.DataTransfer.MemoryDump;
 			DialogResult result = DialogResult.None;
 			Drive(delegate { result = transfer.ShowDialog(); });
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Contains("5: 432 frames in 4 blocks", m_output);
 
@@ -313,7 +262,7 @@ namespace SelriNia.Podium.Tests
 			upload.HexFile = new IntelHex32File(LoggerFile("firmware.hex"));
 			DialogResult result = DialogResult.None;
 			Drive(delegate { result = upload.ShowDialog(); });
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.Equal(DialogResult.OK, result);
 			Assert.Equal(data, File.ReadAllBytes(LoggerFile("firmware.bin")).Take(data.Length));
 		}
@@ -327,7 +276,7 @@ namespace SelriNia.Podium.Tests
 			DialogResult result = DialogResult.None;
 			Drive(delegate { result = transfer.ShowDialog(); });
 			Assert.Equal(DialogResult.Abort, result);
-			Assert.Equal(new[] { "MessageBoxForm: " + Text("errDownloadFailed") + Text("errOpeningPort") }, m_messages);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("errDownloadFailed") + Text("errOpeningPort") }, TestHost.Messages);
 		}
 
 		[Fact]
@@ -341,7 +290,7 @@ namespace SelriNia.Podium.Tests
 				form.AcceptButton.PerformClick();
 				return true;
 			});
-			Assert.Empty(m_messages);
+			Assert.Empty(TestHost.Messages);
 			Assert.Equal(3, ProgramSettings.Port);
 		}
 
@@ -361,7 +310,7 @@ namespace SelriNia.Podium.Tests
 
 			new LapExplorerTabPage();
 			Drive(delegate { new PodiumMainMenu().GetToolBarMenuItem(0).PerformClick(); });
-			Assert.Equal(new[] { "MessageBoxForm: " + Text("msgLicenceRequired") }, m_messages);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("msgLicenceRequired") }, TestHost.Messages);
 		}
 	}
 }

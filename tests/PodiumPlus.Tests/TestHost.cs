@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 // The program keeps its settings in statics and runs one set of forms: the tests run one at a time.
@@ -13,9 +17,13 @@ namespace SelriNia.Podium.Tests
 	/// </summary>
 	static class TestHost
 	{
-		/// <summary>Points ProgramSettings.DataPath at a new empty folder and returns it (ends in "/").</summary>
+		/// <summary>The forms that Drive closed: message boxes as "MessageBoxForm: text", others by title.</summary>
+		public static readonly List<string> Messages = new List<string>();
+
+		/// <summary>Points ProgramSettings.DataPath at a new empty folder and returns it (ends in "/"); clears Messages.</summary>
 		public static string NewDataPath()
 		{
+			Messages.Clear();
 			string path = Path.Combine(Path.GetTempPath(), "podium-" + Guid.NewGuid().ToString("N")) + "/";
 			Directory.CreateDirectory(path);
 			ProgramSettings.DataPath = path;
@@ -71,6 +79,65 @@ namespace SelriNia.Podium.Tests
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			File.WriteAllBytes(file, pdm);
 			return file;
+		}
+
+		/// <summary>
+		/// Runs the action while a timer answers each form that opens: step(form) where it takes the
+		/// form, else the form is closed and noted in Messages.
+		/// </summary>
+		public static void Drive(Action action, Func<Form, bool> step = null)
+		{
+			HashSet<Form> seen = new HashSet<Form>();
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+				{
+					if (form.Visible && seen.Add(form))
+					{
+						form.BeginInvoke(new MethodInvoker(delegate
+						{
+							if (step != null && step(form)) return;
+							FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+							Messages.Add(form.GetType().Name + ": " + (text != null ? text.GetValue(form) : form.Text));
+							form.Close();
+						}));
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+		}
+
+		public static string Text(string key)
+		{
+			return new System.Resources.ResourceManager("SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly).GetString(key);
+		}
+
+		public static Control Find(Form form, string name)
+		{
+			return form.Controls.Find(name, true)[0];
+		}
+
+		public static void Click(Form form, string name)
+		{
+			((Button)Find(form, name)).PerformClick();
+		}
+
+		/// <summary>Opens a menu of the main menu as a click on it would, then clicks its item.</summary>
+		public static void MenuClick(int menu, int item)
+		{
+			MenuItem top = new PodiumMainMenu().MenuItems[menu];
+			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(top, new object[] { EventArgs.Empty });
+			top.MenuItems[item].PerformClick();
 		}
 
 		private static void Put3(byte[] bytes, int at, int value)
