@@ -266,7 +266,7 @@ namespace SelriNia.Podium
 		public void SelectNode(string circuit, string session, LapInfo lap)
 		{
 			this.treLapExplorer.BeginUpdate();
-
+			m_activenode = this.treLapExplorer.Nodes[0];
 			foreach (TreeNode tnCircuit in this.treLapExplorer.Nodes[0].Nodes)
 			{
 				if (circuit == tnCircuit.Text)
