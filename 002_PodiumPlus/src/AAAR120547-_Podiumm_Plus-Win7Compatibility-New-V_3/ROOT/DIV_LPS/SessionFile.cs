@@ -370,7 +370,7 @@ public class SessionFile
 
 	public static string FileName(string root, string circuit, string session)
 		{
-		return root + circuit + "\\" + session + Extension;
+		return root + circuit + System.IO.Path.DirectorySeparatorChar + session + Extension;
 		}
  
 	}
