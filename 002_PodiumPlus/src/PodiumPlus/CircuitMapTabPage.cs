@@ -242,6 +242,7 @@ namespace SelriNia.Podium
 		public void RotateMap()
 		{
 			pnlCircuitMap.MapAngle += 90;
+			SessionDetailsFile.WriteMapAngle(CurrentLap.Circuit, pnlCircuitMap.MapAngle);
 		}
 
 
