@@ -2,6 +2,8 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace SelriNia.Podium.Tests
@@ -94,6 +96,115 @@ namespace SelriNia.Podium.Tests
 			Assert.InRange(map.MinimumX, -maxy - 0.01, -maxy + 0.01);
 			Assert.InRange(map.MinimumY, minx - 0.01, minx + 0.01);
 			Assert.InRange(map.MaximumY, maxx - 0.01, maxx + 0.01);
+		}
+	}
+}
+
+namespace SelriNia.Podium.Tests
+{
+	// The Map menu's jobs in the main form, a lap of the "Oval" circuit open with a wheel speed graph.
+	public class CircuitMapJobTests : IDisposable
+	{
+		PodiumPlus form;
+
+		public CircuitMapJobTests()
+		{
+			string data = TestHost.NewDataPath();
+			ProgramSettings.DataLogger = ProgramSettings.SystemType.LapTimer;
+			string file = TestHost.WriteSession(data + "Oval/s1.pdm", new[] { 6543, 6321 }, 40);
+			SessionFile session = new SessionFile(file);
+			session.Read();
+			form = new PodiumPlus();
+			form.Show();
+			LapExplorerTabPage.Instance().RefreshTree();
+			form.CurrentLap = new LapSpecification("Oval", file, session.GetLapDetails()[0]);
+			form.ActiveLap = form.CurrentLap;
+			ChartTabControl.Instance().AddGraph(GraphPanel.YAxisStyles.WheelSpeed);
+		}
+
+		public void Dispose()
+		{
+			form.Close();
+		}
+
+		static CircuitMapPanel Panel
+		{
+			get { return CircuitMapTabPage.Instance().CircuitMapPanel; }
+		}
+
+		// Clicks an item of the form's Map menu once it has popped up.
+		static void MapMenu(int item)
+		{
+			MenuItem map = PodiumMainMenu.Instance().MenuItems[3];
+			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(map, new object[] { EventArgs.Empty });
+			Assert.True(map.MenuItems[item].Enabled);
+			map.MenuItems[item].PerformClick();
+		}
+
+		// Map > New map, Save
+		void NewMap()
+		{
+			TestHost.Drive(() => MapMenu(0), f =>
+			{
+				if (!(f is CircuitMapDialog)) return false;
+				TestHost.Click(f, "btnSave");
+				return true;
+			});
+		}
+
+		[Fact]
+		public void NewMapFromALapIsSavedAndShown()
+		{
+			NewMap();
+
+			Assert.True(new CircuitMapFile("Oval").Exists);
+			Assert.True(CircuitMapTabPage.Instance().HasMap);
+		}
+
+		[Fact]
+		public void MapMenuRotationStaysWhenShowSegmentsReloadsTheMap()
+		{
+			NewMap();
+			MapMenu(5);
+			MapMenu(2);
+
+			Assert.False(CircuitMapTabPage.Instance().ShowSegments);
+			Assert.Equal(90, Panel.MapAngle);
+		}
+
+		[Fact]
+		public void EditSegmentsSavesTheMarkedSegmentAndTheMapShowsIt()
+		{
+			NewMap();
+			TestHost.Drive(() => MapMenu(3), f =>
+			{
+				if (!(f is EditSegmentsDialog)) return false;
+				CircuitMapPanel map = (CircuitMapPanel)TestHost.Find(f, "pnlMap");
+				map.MoveCursor(map, 5);
+				TestHost.Click(f, "btnStart");
+				map.MoveCursor(map, 10);
+				TestHost.Click(f, "btnEnd");
+				TestHost.Click(f, "btnSave");
+				return true;
+			});
+
+			CircuitMapFile file = new CircuitMapFile("Oval");
+			file.Read();
+			Assert.Equal(10 * file.Map.SampleDistance, file.Segments[0].End);
+			Assert.Equal(file.Segments[1].Start, file.Segments[1].End);
+			Assert.Single(Panel.Segments);
+		}
+
+		[Fact]
+		public void MapCursorFollowsTheGraphCursor()
+		{
+			NewMap();
+			GraphTabPage graphs = ChartTabControl.Instance().Graphs;
+			graphs.CursorPosition = 33f;
+			graphs.UpdateCursorValues();
+
+			float sample = Panel.CircuitMap.SampleDistance;
+			Assert.InRange(Panel.CursorPosition * sample, 33f - sample, 33f + sample);
 		}
 	}
 }
