@@ -146,7 +146,7 @@ namespace SelriNia.Podium
 			this.lblCursor.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.lblCursor.Location = new System.Drawing.Point(8, 24);
 			this.lblCursor.Name = "lblCursor";
-			this.lblCursor.Size = new System.Drawing.Size(96, 16);
+			this.lblCursor.Size = new System.Drawing.Size(96, 28);
 			this.lblCursor.TabIndex = 2;
 			this.lblCursor.Text = "xxxx m";
 			this.lblCursor.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
