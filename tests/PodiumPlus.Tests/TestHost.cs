@@ -87,7 +87,7 @@ namespace SelriNia.Podium.Tests
 		/// </summary>
 		public static void Drive(Action action, Func<Form, bool> step = null)
 		{
-			HashSet<Form> seen = new HashSet<Form>();
+			HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());	// forms already open are left alone
 			Timer timer = new Timer();
 			timer.Interval = 100;
 			timer.Tick += delegate
@@ -117,6 +117,18 @@ namespace SelriNia.Podium.Tests
 			}
 		}
 
+		/// <summary>Answers a file dialog with the path, as typing it and clicking Open or Save would.</summary>
+		public static bool AnswerFileDialog(Form form, string path)
+		{
+			FieldInfo owner = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
+			FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
+			if (dialog == null) return false;
+			BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+			((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+			((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+			return true;
+		}
+
 		public static string Text(string key)
 		{
 			return new System.Resources.ResourceManager("SelriNia.Podium.PodiumStrings", typeof(PodiumPlus).Assembly).GetString(key);
@@ -135,7 +147,7 @@ namespace SelriNia.Podium.Tests
 		/// <summary>Opens a menu of the main menu as a click on it would, then clicks its item.</summary>
 		public static void MenuClick(int menu, int item)
 		{
-			MenuItem top = new PodiumMainMenu().MenuItems[menu];
+			MenuItem top = (PodiumMainMenu.Instance() ?? new PodiumMainMenu()).MenuItems[menu];
 			typeof(MenuItem).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(top, new object[] { EventArgs.Empty });
 			top.MenuItems[item].PerformClick();
 		}
