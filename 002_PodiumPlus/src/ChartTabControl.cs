@@ -237,6 +237,7 @@ namespace SelriNia.Podium
                 MainForm.GraphsChanged();
                 if (m_graph.Graphs.Count == 0)
                 {
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_graph);
                     m_graph = null;
                 }
@@ -379,6 +380,7 @@ namespace SelriNia.Podium
                 MainForm.GraphsChanged();
                 if (m_histogram.Histograms.Count == 0)
                 {
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_histogram);
                     m_histogram = null;
                 }
@@ -452,6 +454,7 @@ namespace SelriNia.Podium
                 {
                     m_xyplot.Style = XYPlotPanel.XYPlotStyles.None;
                     MainForm.GraphsChanged();
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_xyplot);
                     m_xyplot = null;
                 }
