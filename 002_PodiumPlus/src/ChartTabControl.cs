@@ -239,6 +239,7 @@ namespace SelriNia.Podium
                 {
                     this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_graph);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_graph = null;
                 }
                 else
@@ -382,6 +383,7 @@ namespace SelriNia.Podium
                 {
                     this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_histogram);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_histogram = null;
                 }
                 else
@@ -456,6 +458,7 @@ namespace SelriNia.Podium
                     MainForm.GraphsChanged();
                     this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_xyplot);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_xyplot = null;
                 }
             }

@@ -153,6 +153,7 @@ namespace SelriNia.Podium {
 			foreach(ReportTabPage report in TabPages) {
 				if (report.Style == style) {
 					TabPages.Remove(report);
+					if (SelectedTab != null) SelectedTab.Show(); // Mono: the page now selected stays hidden
 					if (TabPages.Count == 0) {
 						MainForm.HideReportsTab();
 					}
