@@ -85,6 +85,17 @@ namespace SelriNia.Podium.Tests
 			Drive(delegate { Item(menu, path).PerformClick(); }, form => form is PodiumPlus || (step != null && step(form)));
 		}
 
+		// Handles the messages waiting (paints among them); returns the exception one of them threw.
+		static Exception Pump()
+		{
+			Exception thrown = null;
+			System.Threading.ThreadExceptionEventHandler handler = (sender, e) => thrown = e.Exception;
+			Application.ThreadException += handler;
+			Application.DoEvents();
+			Application.ThreadException -= handler;
+			return thrown;
+		}
+
 		// The drop-down menu of a toolbar button.
 		static Menu Toolbar(PodiumToolBar.MainToolBarButtons button)
 		{
@@ -213,6 +224,7 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(new[] { current.LateralG.Values, reference.LateralG.Values }, plot.Lines.Cast<XYPlotLine>().Select(line => line.X));
 
 			Choose(plot.ContextMenu, Text("mnuClose"));
+			Assert.Null(Pump());	// the closed plot's last paint
 			Assert.Null(Charts.XYPlots);
 		}
 

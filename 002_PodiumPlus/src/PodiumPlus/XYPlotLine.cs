@@ -15,7 +15,7 @@ namespace SelriNia.Podium
 
         public override void Draw(Graphics g)
         {
-            if (X.Length == Y.Length)
+            if (X != null && X.Length == Y.Length) // none when the plot is closed (Style None)
             {
                 float xscale = Frame.Width / (MaximumX - MinimumX);
                 float yscale = Frame.Height / (MaximumY - MinimumY);
