@@ -254,6 +254,7 @@ namespace SelriNia.Podium
             if (m_graph != null)
             {
                 m_graph.Graphs.Clear();
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_graph);
                 m_graph = null;
             }
@@ -399,6 +400,7 @@ namespace SelriNia.Podium
             {
                 m_histogram.SuspendLayout();
                 m_histogram.Histograms.Clear();
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_histogram);
                 m_histogram = null;
             }
@@ -469,6 +471,7 @@ namespace SelriNia.Podium
             if (m_xyplot != null)
             {
                 m_xyplot.Style = XYPlotPanel.XYPlotStyles.None;
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_xyplot);
                 m_xyplot = null;
             }

@@ -41,6 +41,8 @@ namespace SelriNia.Podium.Tests
 			LapExplorerTabPage.Instance().RefreshTree();
 			form.CurrentLap = new LapSpecification("Circle", file, session.GetLapDetails()[0]);
 			form.ReferenceLap = new LapSpecification("Circle", file, session.GetLapDetails()[1]);
+			form.Activate();	// as the user's window: a dialog closed gives the focus back to the page that had it
+			Application.DoEvents();
 		}
 
 		// Puts back the settings the tests change (they stay in the registry and in statics).
@@ -271,6 +273,7 @@ namespace SelriNia.Podium.Tests
 		[Fact]
 		public void SelectOutputShowsTheChosenChartsWithTheDialogOfTheSystemType()
 		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), WheelSpeedInput.Name);
 			Choose(delegate(Form dialog)
 			{
 				if (!(dialog is SWIS10SelectOutputDialog)) return false;
