@@ -214,6 +214,26 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void HistogramPropertiesWithEqualLimitsAreRefused()
+		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewHistograms"), UserChannel1Input.Name);
+			bool open = false;
+			Choose(delegate(Form dialog)
+			{
+				if (!(dialog is EditHistogramPropertiesDialog)) return false;
+				((NumericUpDown)Find(dialog, "numMinimum")).Value = 100;
+				((NumericUpDown)Find(dialog, "numMaximum")).Value = 100;
+				TestHost.Click(dialog, "btnOK");
+				open = dialog.Visible;
+				dialog.Close();
+				return true;
+			}, ((Control)Charts.Histograms.Histograms[0]).ContextMenu, Text("mnuProperties"));
+			Assert.True(open);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("errBadLimits") }, Messages);
+			Assert.Equal(HistogramSettings.GetUserChannel1Defaults().Maximum, HistogramSettings.UserChannel1Maximum);
+		}
+
+		[Fact]
 		public void XYPlotsFromViewMenuContextMenuAndToolbar()
 		{
 			Choose(form.Menu, Text("mnuView"), Text("mnuViewXYPlots"), WheelSpeedInput.Name + " v " + EngineSpeedInput.Name);
@@ -325,6 +345,13 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(Color.Orange.ToArgb(), ((GraphLine)user1.Lines[0]).Pen.Color.ToArgb());
 			Choose(PickColour(Color.Green), form.Menu, Text("mnuSetup"), Text("mnuSetupMapColours"), Text("mnuSetupMapColoursSegment"));
 			Assert.Equal(Color.Green.ToArgb(), DisplaySettings.CircuitMapSegmentColour.ToArgb());
+			XAxisPanel axis = Charts.Graphs.XAxis;
+			using (Bitmap drawn = new Bitmap(axis.Width, axis.Height))
+			{
+				axis.DrawToBitmap(drawn, new Rectangle(0, 0, axis.Width, axis.Height));
+				int x = axis.LeftMargin + (int)((24 - axis.Minimum) / (axis.Maximum - axis.Minimum) * (axis.Width - axis.LeftMargin - axis.RightMargin));
+				Assert.Equal(Color.Green.ToArgb(), drawn.GetPixel(x, axis.TopMargin + 2).ToArgb());	// the segment 16-32 m
+			}
 
 			Assert.Equal(new[] { 0f, 300f }, new[] { user1.MinimumY, user1.MaximumY });
 			Choose(user1.ContextMenu, Text("mnuFilter"));
