@@ -332,14 +332,18 @@ namespace SelriNia.Podium.Tests
 			{
 				if (!(dialog is SetupChannelsDialog)) return false;
 				Find(dialog, "txtUserChannel2Name").Text = "Boost";
-				((NumericUpDown)Find(dialog, "numUserChannel2Zero")).Value = 100;
+				((NumericUpDown)Find(dialog, "numUserChannel2Zero")).Value = 134;
 				((NumericUpDown)Find(dialog, "numUserChannel2Gain")).Value = 0.5m;
 				TestHost.Click(dialog, "btnApply");
 				return true;
 			}, form.Menu, Text("mnuSetup"), Text("mnuSetupChannels"));
 			GraphPanel boost = (GraphPanel)Charts.Graphs.Graphs[0], user1 = (GraphPanel)Charts.Graphs.Graphs[1];
-			Assert.Equal(new[] { 0.5f, 20f }, new[] { ((GraphLine)boost.Lines[0]).Y[0], ((GraphLine)boost.Lines[0]).Y[39] });
+			Assert.Equal(new[] { -16.5f, 3f }, new[] { ((GraphLine)boost.Lines[0]).Y[0], ((GraphLine)boost.Lines[0]).Y[39] });
+			Assert.Equal(new[] { -20f, 5f }, new[] { boost.MinimumY, boost.MaximumY });	// whole ticks of 5 below and above
 			Assert.True(Item(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), "Boost").Checked);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewXYPlots"), UserChannel1Input.Name + " v Boost");
+			Assert.Equal(-20f, Charts.XYPlots.XYPlot.MinimumX);
+			Charts.SelectedIndex = 0;
 
 			Choose(PickColour(Color.Orange), form.Menu, Text("mnuSetup"), Text("mnuSetupGraphColours"), Text("mnuSetupGraphColoursCurrent"));
 			Assert.Equal(Color.Orange.ToArgb(), ((GraphLine)user1.Lines[0]).Pen.Color.ToArgb());

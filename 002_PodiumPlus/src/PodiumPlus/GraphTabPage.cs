@@ -577,7 +577,7 @@ public class GraphTabPage : System.Windows.Forms.TabPage
 		// clip the y axis to a series of whole numbers
 		if (ymin % graph.TickSpacingY != 0)
 		{	// get the distance below the tick height
-			ymin = (int)(ymin / graph.TickSpacingY) * graph.TickSpacingY;
+			ymin = (float)Math.Floor(ymin / graph.TickSpacingY) * graph.TickSpacingY;
 		}
 
 		if (ymax % graph.TickSpacingY != 0)

@@ -226,7 +226,7 @@ namespace SelriNia.Podium
             if (totalminx % xyplot.TickSpacingX != 0)
             {
                 totalminx = 
-                    (int)(totalminx / xyplot.TickSpacingX) * xyplot.TickSpacingX;
+                    (float)Math.Floor(totalminx / xyplot.TickSpacingX) * xyplot.TickSpacingX;
             }
             if (totalmaxx % xyplot.TickSpacingX != 0)
             {
@@ -258,7 +258,7 @@ namespace SelriNia.Podium
             if (totalminy % xyplot.TickSpacingY != 0)
             {
                 totalminy = 
-                    (int)(totalminy / xyplot.TickSpacingY) * xyplot.TickSpacingY;
+                    (float)Math.Floor(totalminy / xyplot.TickSpacingY) * xyplot.TickSpacingY;
             }
             if (totalmaxy % xyplot.TickSpacingY != 0)
             {
