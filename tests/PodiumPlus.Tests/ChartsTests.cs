@@ -324,10 +324,9 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
-		public void SetupChannelsColoursFilterAndAutofitRedrawTheGraphs()
+		public void SetupChannelsRedrawsTheGraphAndXYPlotWithTheNewCalibration()
 		{
 			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), UserChannel2Input.Name);
-			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), UserChannel1Input.Name);
 			Choose(delegate(Form dialog)
 			{
 				if (!(dialog is SetupChannelsDialog)) return false;
@@ -337,16 +336,22 @@ namespace SelriNia.Podium.Tests
 				TestHost.Click(dialog, "btnApply");
 				return true;
 			}, form.Menu, Text("mnuSetup"), Text("mnuSetupChannels"));
-			GraphPanel boost = (GraphPanel)Charts.Graphs.Graphs[0], user1 = (GraphPanel)Charts.Graphs.Graphs[1];
+			GraphPanel boost = (GraphPanel)Charts.Graphs.Graphs[0];
 			Assert.Equal(new[] { -16.5f, 3f }, new[] { ((GraphLine)boost.Lines[0]).Y[0], ((GraphLine)boost.Lines[0]).Y[39] });
 			Assert.Equal(new[] { -20f, 5f }, new[] { boost.MinimumY, boost.MaximumY });	// whole ticks of 5 below and above
 			Assert.True(Item(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), "Boost").Checked);
+
 			Choose(form.Menu, Text("mnuView"), Text("mnuViewXYPlots"), UserChannel1Input.Name + " v Boost");
 			Assert.Equal(-20f, Charts.XYPlots.XYPlot.MinimumX);
-			Charts.SelectedIndex = 0;
+		}
 
+		[Fact]
+		public void GraphAndMapColoursFromTheSetupMenuRedrawTheGraph()
+		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), WheelSpeedInput.Name);
 			Choose(PickColour(Color.Orange), form.Menu, Text("mnuSetup"), Text("mnuSetupGraphColours"), Text("mnuSetupGraphColoursCurrent"));
-			Assert.Equal(Color.Orange.ToArgb(), ((GraphLine)user1.Lines[0]).Pen.Color.ToArgb());
+			Assert.Equal(Color.Orange.ToArgb(), ((GraphLine)((GraphPanel)Charts.Graphs.Graphs[0]).Lines[0]).Pen.Color.ToArgb());
+
 			Choose(PickColour(Color.Green), form.Menu, Text("mnuSetup"), Text("mnuSetupMapColours"), Text("mnuSetupMapColoursSegment"));
 			Assert.Equal(Color.Green.ToArgb(), DisplaySettings.CircuitMapSegmentColour.ToArgb());
 			XAxisPanel axis = Charts.Graphs.XAxis;
@@ -356,10 +361,16 @@ namespace SelriNia.Podium.Tests
 				int x = axis.LeftMargin + (int)((24 - axis.Minimum) / (axis.Maximum - axis.Minimum) * (axis.Width - axis.LeftMargin - axis.RightMargin));
 				Assert.Equal(Color.Green.ToArgb(), drawn.GetPixel(x, axis.TopMargin + 2).ToArgb());	// the segment 16-32 m
 			}
+		}
 
+		[Fact]
+		public void FilterAndAutofitFromTheGraphContextMenuRedrawTheGraph()
+		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), UserChannel1Input.Name);
+			GraphPanel user1 = (GraphPanel)Charts.Graphs.Graphs[0];
 			Assert.Equal(new[] { 0f, 300f }, new[] { user1.MinimumY, user1.MaximumY });
 			Choose(user1.ContextMenu, Text("mnuFilter"));
-			Assert.Equal(164f, ((GraphLine)user1.Lines[0]).Y[20]);
+			Assert.Equal(164f, ((GraphLine)user1.Lines[0]).Y[20]);	// the spike averaged with its neighbours
 			Assert.Equal(new[] { 0f, 200f }, new[] { user1.MinimumY, user1.MaximumY });
 			Choose(user1.ContextMenu, Text("mnuAutofit"));
 			Assert.Equal(new[] { 100f, 180f }, new[] { user1.MinimumY, user1.MaximumY });
