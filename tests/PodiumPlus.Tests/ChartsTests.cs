@@ -76,7 +76,7 @@ namespace SelriNia.Podium.Tests
 			return (MenuItem)menu;
 		}
 
-		// Clicks a menu item while TestHost.Drive answers the forms that open (the main form stays).
+		// Clicks a menu item while TestHost.Drive answers the forms that open.
 		static void Choose(Menu menu, params string[] path)
 		{
 			Choose(null, menu, path);
@@ -84,7 +84,7 @@ namespace SelriNia.Podium.Tests
 
 		static void Choose(Func<Form, bool> step, Menu menu, params string[] path)
 		{
-			Drive(delegate { Item(menu, path).PerformClick(); }, form => form is PodiumPlus || (step != null && step(form)));
+			Drive(delegate { Item(menu, path).PerformClick(); }, step);
 		}
 
 		// Handles the messages waiting (paints among them); returns the exception one of them threw.
