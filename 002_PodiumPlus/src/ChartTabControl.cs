@@ -237,7 +237,9 @@ namespace SelriNia.Podium
                 MainForm.GraphsChanged();
                 if (m_graph.Graphs.Count == 0)
                 {
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_graph);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_graph = null;
                 }
                 else
@@ -252,6 +254,7 @@ namespace SelriNia.Podium
             if (m_graph != null)
             {
                 m_graph.Graphs.Clear();
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_graph);
                 m_graph = null;
             }
@@ -379,7 +382,9 @@ namespace SelriNia.Podium
                 MainForm.GraphsChanged();
                 if (m_histogram.Histograms.Count == 0)
                 {
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_histogram);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_histogram = null;
                 }
                 else
@@ -395,6 +400,7 @@ namespace SelriNia.Podium
             {
                 m_histogram.SuspendLayout();
                 m_histogram.Histograms.Clear();
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_histogram);
                 m_histogram = null;
             }
@@ -452,7 +458,9 @@ namespace SelriNia.Podium
                 {
                     m_xyplot.Style = XYPlotPanel.XYPlotStyles.None;
                     MainForm.GraphsChanged();
+                    this.Focus(); // Mono: a page holding the focus cannot be removed
                     this.Controls.Remove(m_xyplot);
+                    if (this.SelectedTab != null) this.SelectedTab.Show(); // Mono: the page now selected stays hidden
                     m_xyplot = null;
                 }
             }
@@ -463,6 +471,7 @@ namespace SelriNia.Podium
             if (m_xyplot != null)
             {
                 m_xyplot.Style = XYPlotPanel.XYPlotStyles.None;
+                this.Focus(); // Mono: a page holding the focus cannot be removed
                 this.Controls.Remove(m_xyplot);
                 m_xyplot = null;
             }
