@@ -162,15 +162,6 @@ namespace SelriNia.Podium.Tests
 			return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray();
 		}
 
-		// Types a file name into Mono's save dialog and saves.
-		static bool SaveAs(Form dialog, string file)
-		{
-			if (dialog.GetType().Name != "DialogForm") return false;
-			dialog.Controls.OfType<ComboBox>().First(box => box.Text == "").Text = file;
-			dialog.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
-			return true;
-		}
-
 		// Picks a colour in Mono's colour dialog and clicks OK.
 		static Func<Form, bool> PickColour(Color colour)
 		{
@@ -255,7 +246,7 @@ namespace SelriNia.Podium.Tests
 		{
 			Choose(form.Menu, Text("mnuView"), Text("mnuViewReports"), Text("tabSplitReport"));
 			string csv = data + "split.csv";
-			Choose(dialog => SaveAs(dialog, csv), form.Menu, Text("mnuFile"), Text("mnuFileExport"), Text("mnuFileExportReportToExcel"));
+			Choose(dialog => AnswerFileDialog(dialog, csv), form.Menu, Text("mnuFile"), Text("mnuFileExport"), Text("mnuFileExportReportToExcel"));
 			Assert.Equal(new[]
 			{
 				"Lap,Start to 1,Segment 1,1 to Finish,Lap Time,Gap to Fastest",

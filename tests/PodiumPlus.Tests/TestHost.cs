@@ -17,6 +17,13 @@ namespace SelriNia.Podium.Tests
 	/// </summary>
 	static class TestHost
 	{
+		static TestHost()
+		{
+			// Mono's file dialog opens in the folder it used last (kept in ~/.mono/mwf_config), and hangs
+			// when that folder is gone, as an earlier run's temporary folder may be.
+			File.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".mono/mwf_config"));
+		}
+
 		/// <summary>The forms that Drive closed: message boxes as "MessageBoxForm: text", others by title.</summary>
 		public static readonly List<string> Messages = new List<string>();
 
