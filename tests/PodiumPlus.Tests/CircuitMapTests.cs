@@ -196,6 +196,30 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void SegmentMarkedInsideAnotherIsDroppedAndTheMapPaints()
+		{
+			NewMap();
+			TestHost.Drive(() => MapMenu(3), f =>
+			{
+				if (!(f is EditSegmentsDialog)) return false;
+				CircuitMapPanel map = (CircuitMapPanel)TestHost.Find(f, "pnlMap");
+				foreach (int[] marks in new[] { new[] { 5, 15 }, new[] { 8, 12 } })
+				{
+					map.MoveCursor(map, marks[0]);
+					TestHost.Click(f, "btnStart");
+					map.MoveCursor(map, marks[1]);
+					TestHost.Click(f, "btnEnd");
+				}
+				TestHost.Click(f, "btnSave");
+				return true;
+			});
+
+			MapSegment segment = (MapSegment)Assert.Single(Panel.Segments);
+			Assert.Equal(15 * Panel.CircuitMap.SampleDistance, segment.End);
+			Panel.DrawToBitmap(new Bitmap(Panel.Width, Panel.Height), Panel.ClientRectangle);
+		}
+
+		[Fact]
 		public void MapCursorFollowsTheGraphCursor()
 		{
 			NewMap();

@@ -116,7 +116,7 @@ namespace SelriNia.Podium
 				}
 			}
 			
-			if (start_position != end_position)
+			if (start_position < end_position)
 			{
 				MapSegment segment = new MapSegment(start_position,
 					end_position);
