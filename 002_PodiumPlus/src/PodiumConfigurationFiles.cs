@@ -182,7 +182,7 @@ namespace SelriNia.Podium
 								break;
 							case ELEMENT_PULSES_PER_2_REV: m_parameters.PulsesPer2Rev = Byte.Parse(xmlNode.InnerText);
 								break;
-							case ELEMENT_MIN_TACHO_PULSE: m_parameters.MinTachoPulse = Byte.Parse(xmlNode.InnerText);
+							case ELEMENT_MIN_TACHO_PULSE: m_parameters.MinTachoPulse = Int32.Parse(xmlNode.InnerText);
 								break;
 							case ELEMENT_PERFORMANCE: m_parameters.PerformanceDisplay = Boolean.Parse(xmlNode.InnerText);
 								break;

@@ -1,5 +1,5 @@
 // Setup > Show setup for session (read only) on a SWIS10 system: its setup saved as a .pcf file, and the
-// .pcf loaded back in the data logger's setup dialog.
+// .pcf loaded back in the data logger's setup dialog; the dialog's own edits saved and loaded back.
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
@@ -47,6 +47,31 @@ namespace SelriNia.Podium.Tests
 			Assert.Empty(Messages);
 			Assert.Equal(160, setup.Parameters.WheelCircumference);
 			Assert.Equal(4, setup.Parameters.WheelMagnets);
+		}
+
+		[Fact]
+		public void SWIS10SetupSavesItsEditsInAPcfThatLoadsBack()
+		{
+			string pcf = NewDataPath() + "edited.pcf";
+			byte[] frame = new byte[64];
+			frame[24] = 14;		// software revision 1.4: the tacho pulse is set up
+			SetupSWIS10Dialog setup = new SetupSWIS10Dialog();
+			setup.Parameters = new ParameterFrame((byte[])frame.Clone());
+			setup.Show();
+			((NumericUpDown)Find(setup, "numMinTachoPulse")).Value = 300;
+			((NumericUpDown)Find(setup, "numMagnets")).Value = 8;
+			Drive(delegate { Click(setup, "btnSaveSetup"); }, delegate(Form dialog) { return AnswerFileDialog(dialog, pcf); });
+			setup.Close();
+
+			SetupSWIS10Dialog loaded = new SetupSWIS10Dialog();
+			loaded.Parameters = new ParameterFrame(frame);
+			loaded.Show();
+			Drive(delegate { Click(loaded, "btnLoadSetup"); }, delegate(Form dialog) { return AnswerFileDialog(dialog, pcf); });
+			decimal tacho = ((NumericUpDown)Find(loaded, "numMinTachoPulse")).Value, magnets = ((NumericUpDown)Find(loaded, "numMagnets")).Value;
+			loaded.Close();
+			Assert.Empty(Messages);
+			Assert.Equal(300, tacho);
+			Assert.Equal(8, magnets);
 		}
 	}
 }

@@ -1951,6 +1951,7 @@ namespace SelriNia.Podium
 				// Returns the user selections as an Ini file with an error trapping function
 				try
 				{
+					EncodeParameterFrame();
 					SWIS10ConfigurationFile file = new SWIS10ConfigurationFile();
 					file.Parameters = this.Parameters;
 					file.Filename = dlg.FileName;
