@@ -244,6 +244,24 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void DeletingTheOpenLapsSessionWithSplitSpeedAndSummaryReportsShown()
+		{
+			SessionDetailsFile.Write(SessionDetailsFile.Read("Oulton", "s1"));
+			Start();
+			Select("Oulton", "s1", "Run 1 Lap 01");
+			ContextClick("mnuCurrentLap");
+			ContextClick("mnuReferenceLap");
+			foreach (ReportTabPage.ReportStyles style in new[] { ReportTabPage.ReportStyles.Split, ReportTabPage.ReportStyles.Speed, ReportTabPage.ReportStyles.Summary })
+				ReportTabControl.Instance().AddReport(style);
+			Select("Oulton", "s1");
+			Drive(delegate { ContextClick("mnuDelete"); }, Answer("Yes"));
+			Assert.Single(Messages);
+			Assert.False(File.Exists(m_data + "Oulton/s1.xml"));
+			Assert.Null(m_form.CurrentLap);
+			Assert.Null(m_form.ReferenceLap);
+		}
+
+		[Fact]
 		public void DroppingASessionOnAnotherCircuitMovesItWithTheOpenLap()
 		{
 			Directory.CreateDirectory(m_data + "Snetterton");

@@ -26,7 +26,11 @@ namespace SelriNia.Podium
 			get { return m_currentlap; }
 			set
 			{
-				if( CurrentLap == null || value.Circuit != CurrentLap.Circuit )
+				if( value == null )
+				{
+					Segments.Clear();
+				}
+				else if( CurrentLap == null || value.Circuit != CurrentLap.Circuit )
 				{
 					LoadSegments( value.Circuit );
 				}

@@ -24,7 +24,11 @@ namespace SelriNia.Podium
 			{
 				LapSpecification oldvalue = m_currentlap;
 				m_currentlap = value;
-				if( oldvalue == null || oldvalue.Circuit != value.Circuit )
+				if( value == null )
+				{
+					lvuReport.Items.Clear();
+				}
+				else if( oldvalue == null || oldvalue.Circuit != value.Circuit )
 				{
 					LoadSegments( value.Circuit );
 					RefreshContents();

@@ -33,7 +33,11 @@ namespace SelriNia.Podium
 			{ 
 				LapSpecification oldvalue = m_currentlap;
 				m_currentlap = value;
-				if( oldvalue == null || oldvalue.Session != value.Session )
+				if( value == null )
+				{
+					lvuReport.Items.Clear();
+				}
+				else if( oldvalue == null || oldvalue.Session != value.Session )
 				{
 					RefreshContents();
 				}
