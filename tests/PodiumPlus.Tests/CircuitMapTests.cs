@@ -172,21 +172,30 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(90, Panel.MapAngle);
 		}
 
-		[Fact]
-		public void EditSegmentsSavesTheMarkedSegmentAndTheMapShowsIt()
+		// Map > Edit segments: marks each start and end sample given, in pairs, then Save.
+		static void EditSegments(params int[] marks)
 		{
-			NewMap();
 			TestHost.Drive(() => MapMenu(3), f =>
 			{
 				if (!(f is EditSegmentsDialog)) return false;
 				CircuitMapPanel map = (CircuitMapPanel)TestHost.Find(f, "pnlMap");
-				map.MoveCursor(map, 5);
-				TestHost.Click(f, "btnStart");
-				map.MoveCursor(map, 10);
-				TestHost.Click(f, "btnEnd");
+				for (int i = 0; i < marks.Length; i += 2)
+				{
+					map.MoveCursor(map, marks[i]);
+					TestHost.Click(f, "btnStart");
+					map.MoveCursor(map, marks[i + 1]);
+					TestHost.Click(f, "btnEnd");
+				}
 				TestHost.Click(f, "btnSave");
 				return true;
 			});
+		}
+
+		[Fact]
+		public void EditSegmentsSavesTheMarkedSegmentAndTheMapShowsIt()
+		{
+			NewMap();
+			EditSegments(5, 10);
 
 			CircuitMapFile file = new CircuitMapFile("Oval");
 			file.Read();
@@ -199,20 +208,7 @@ namespace SelriNia.Podium.Tests
 		public void SegmentMarkedInsideAnotherIsDroppedAndTheMapPaints()
 		{
 			NewMap();
-			TestHost.Drive(() => MapMenu(3), f =>
-			{
-				if (!(f is EditSegmentsDialog)) return false;
-				CircuitMapPanel map = (CircuitMapPanel)TestHost.Find(f, "pnlMap");
-				foreach (int[] marks in new[] { new[] { 5, 15 }, new[] { 8, 12 } })
-				{
-					map.MoveCursor(map, marks[0]);
-					TestHost.Click(f, "btnStart");
-					map.MoveCursor(map, marks[1]);
-					TestHost.Click(f, "btnEnd");
-				}
-				TestHost.Click(f, "btnSave");
-				return true;
-			});
+			EditSegments(5, 15, 8, 12);
 
 			MapSegment segment = (MapSegment)Assert.Single(Panel.Segments);
 			Assert.Equal(15 * Panel.CircuitMap.SampleDistance, segment.End);
