@@ -32,7 +32,7 @@ namespace SelriNia.Podium
         #region Object Overrides
         public static bool operator ==(LapDistance left, LapDistance right)
         {
-            if ((object)left == null) return false;
+            if ((object)left == null) return ((object)right == null);
             return left.Equals(right);
         }
 
