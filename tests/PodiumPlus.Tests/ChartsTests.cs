@@ -270,6 +270,18 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void SplitReportOfASessionOfInLapsShowsNoLaps()
+		{
+			string file = WriteSession(data + "Circle/out.pdm", new[] { 120000, 120000 }, 40);
+			SessionFile session = new SessionFile(file);
+			session.Read();
+			form.CurrentLap = new LapSpecification("Circle", file, session.GetLapDetails()[0]);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewReports"), Text("tabSplitReport"));
+			Assert.Empty(Messages);
+			Assert.Equal(2, ((ReportTabPage)ReportTabControl.Instance().SelectedTab).ListView.Items.Count);	// the fastest rolling and ideal laps
+		}
+
+		[Fact]
 		public void MinMaxReportGivesEachLapsExtremesAndTheirDifference()
 		{
 			ReportTabControl.Instance().AddReport(ReportTabPage.ReportStyles.MinMax);

@@ -149,8 +149,11 @@ namespace SelriNia.Podium
 					}
 				}
 				lapitem.SubItems.Add( segmenttime.ToString() );
-				lvuReport.Items[irow].SubItems[iseg].ForeColor = Color.White;
-				lvuReport.Items[irow].SubItems[iseg].BackColor = Color.Black;
+				if( lvuReport.Items.Count > 0 )
+				{
+					lvuReport.Items[irow].SubItems[iseg].ForeColor = Color.White;
+					lvuReport.Items[irow].SubItems[iseg].BackColor = Color.Black;
+				}
 				ideallaptime += segmenttime;
 			}
 			lapitem.SubItems.Add( ideallaptime.ToString() );
@@ -213,6 +216,10 @@ namespace SelriNia.Podium
 				{
 					lvuReport.Items[irow+1].SubItems[i].ForeColor = Color.LimeGreen;
 					rollingitem.SubItems.Add( lvuReport.Items[irow+1].SubItems[i].Text );
+				}
+				else if( lvuReport.Items.Count == 0 )
+				{
+					rollingitem.SubItems.Add( string.Empty );
 				}
 				else
 				{
