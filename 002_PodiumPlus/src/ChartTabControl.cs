@@ -224,7 +224,7 @@ namespace SelriNia.Podium
                 m_graph.AddSegmentRange(m_segments);
                 m_graphindex = this.Controls.Count - 1;
             } 
-            this.SelectedIndex = m_graphindex;
+            this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
             m_graph.AddGraph(style);
             MainForm.GraphsChanged();
         }
@@ -244,7 +244,7 @@ namespace SelriNia.Podium
                 }
                 else
                 {
-                    this.SelectedIndex = m_graphindex;
+                    this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
                 }
             }
         }
@@ -299,7 +299,7 @@ namespace SelriNia.Podium
                 if (m_graph != null)
                 {
                     m_graph.XAxisStyle = value;
-                    this.SelectedIndex = m_graphindex;
+                    this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
                     MainForm.GraphsChanged();
                 }
             }
@@ -369,7 +369,7 @@ namespace SelriNia.Podium
                 m_histogram.ReferenceLapData = m_referencelapdata;
                 m_histogramindex = this.Controls.Count - 1;
             }
-            this.SelectedIndex = m_histogramindex;
+            this.SelectedIndex = m_histogramindex = this.Controls.IndexOf(m_histogram);
             m_histogram.AddHistogram(style);
             MainForm.GraphsChanged();
         }
@@ -389,7 +389,7 @@ namespace SelriNia.Podium
                 }
                 else
                 {
-                    this.SelectedIndex = m_histogramindex;
+                    this.SelectedIndex = m_histogramindex = this.Controls.IndexOf(m_histogram);
                 }
             }
         }
@@ -445,7 +445,7 @@ namespace SelriNia.Podium
                 m_xyplot.ReferenceLapData = m_referencelapdata;
                 m_xyplotindex = this.Controls.Count - 1;
             }
-            this.SelectedIndex = m_xyplotindex;
+            this.SelectedIndex = m_xyplotindex = this.Controls.IndexOf(m_xyplot);
             m_xyplot.Style = style;
             MainForm.GraphsChanged();
         }

@@ -157,6 +157,18 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(new[] { 10f, 50f }, new[] { graph.MinimumX, graph.MaximumX });	// the cursor +- a quarter lap, to tens
 		}
 
+		[Fact]
+		public void AGraphAddedAfterAnEarlierPageClosedIsShown()
+		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewHistograms"), WheelSpeedInput.Name);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), WheelSpeedInput.Name);
+			Choose(((Control)Charts.Histograms.Histograms[0]).ContextMenu, Text("mnuClose"));
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewHistograms"), EngineSpeedInput.Name);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), EngineSpeedInput.Name);
+			Assert.Same(Charts.Graphs, Charts.SelectedTab);
+			Assert.Empty(Messages);
+		}
+
 		static string[] Row(ListViewItem item)
 		{
 			return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray();
