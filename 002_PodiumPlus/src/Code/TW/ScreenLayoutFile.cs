@@ -69,7 +69,14 @@ namespace SelriNia.Podium
 			m_document = new XmlDocument();
 			if (Exists == true)
 			{
-				m_document.Load(FullName);
+				try
+				{
+					m_document.Load(FullName);
+				}
+				catch (XmlException)
+				{
+					m_document.LoadXml("<" + ELEMENT_ROOT + "/>");
+				}
 			}			
 		}
 
