@@ -60,7 +60,7 @@ namespace SelriNia.Podium
         /// <returns>True if equal, else false.</returns>
         public static bool operator ==(TimeDifference left, TimeDifference right)
         {
-            if ((object)left == null) return false;
+            if ((object)left == null) return (object)right == null;
             return left.Equals(right);
         }
 
