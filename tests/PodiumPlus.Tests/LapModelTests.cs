@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace SelriNia.Podium.Tests
@@ -27,6 +28,32 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(25f, data.WheelSpeed[0].MetresPerSecond, 2);
 			Assert.Equal((101 - LateralGInput.Zero) * LateralGInput.Scale, data.LateralG.Values[0], 3);
 			Assert.Equal((120 - LongitudinalGInput.Zero) * LongitudinalGInput.Scale, data.LongitudinalG.Maximum.Value, 3);
+		}
+
+		[Fact]
+		public void SpikeFilterAveragesTheSpeedsOfASWIS10Session()
+		{
+			ProgramSettings.DataLogger = ProgramSettings.SystemType.SteeringWheel;	// revision 13: one wheel turn, two engine turns
+			string file = TestHost.WriteSession(TestHost.NewDataPath() + "Oulton/s1.pdm", new[] { 6543 }, 20);
+			byte[] pdm = File.ReadAllBytes(file);
+			pdm[10] = 8;		// wheel magnets
+			int at = (17 + 11) * 16;	// sample 10: wheel and engine ticks a tenth of their neighbours'
+			pdm[at + 3] = 0x20; pdm[at + 4] = 0x03;
+			pdm[at + 5] = 100; pdm[at + 6] = 0;
+			File.WriteAllBytes(file, pdm);
+			WheelSpeedInput.Filter = EngineSpeedInput.Filter = true;
+			try
+			{
+				SessionFile session = new SessionFile(file);
+				session.Read();
+				LapData data = session.GetLapData(0);
+				Assert.Equal(data.WheelSpeed[9].Speed, data.WheelSpeed[10].Speed, 1);
+				Assert.Equal(data.EngineSpeed[9].RPM, data.EngineSpeed[10].RPM);
+			}
+			finally
+			{
+				WheelSpeedInput.Filter = EngineSpeedInput.Filter = false;
+			}
 		}
 
 		[Fact]

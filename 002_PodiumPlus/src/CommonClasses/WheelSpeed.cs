@@ -103,7 +103,7 @@ namespace SelriNia.Podium
         /// <returns>True if equal, else false.</returns>
         public static bool operator ==(WheelSpeed left, WheelSpeed right)
         {
-            if ((object)left == null) return false;
+            if ((object)left == null) return (object)right == null;
             return left.Equals(right);
         }
 
@@ -191,7 +191,9 @@ namespace SelriNia.Podium
 
         private static int GetTicksFromSpeed(float speed)
         {
-            float distance = WheelSpeedInput.Circumference * 4.0f / WheelSpeedInput.Magnets / 100f;
+            float distance = WheelSpeedInput.OneTurn
+                ? WheelSpeedInput.Circumference / 100f
+                : WheelSpeedInput.Circumference * 4.0f / WheelSpeedInput.Magnets / 100f;
             float time = distance / speed;
             int ticks = (int)(time / TICK_PERIOD);
             return ticks;
