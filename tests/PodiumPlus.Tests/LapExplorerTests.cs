@@ -375,8 +375,17 @@ namespace SelriNia.Podium.Tests
 			Start();
 			Drive(delegate { MenuClick(5, 2); });
 			Assert.Equal(new[] { "HelpAboutDialog: " + Text("frmHelpAbout") }, Messages);
-			Drive(delegate { MenuClick(5, 0); });
-			Assert.Contains(Path.Combine(Directory.GetCurrentDirectory(), "PodiumPlusRCA40.chm"), Messages[1]);
+			string cwd = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(m_data);	// as a file dialog leaves it
+			try
+			{
+				Drive(delegate { MenuClick(5, 0); });
+			}
+			finally
+			{
+				Directory.SetCurrentDirectory(cwd);
+			}
+			Assert.Contains(Path.Combine(cwd, "PodiumPlusRCA40.chm"), Messages[1]);
 		}
 
 		[Fact]

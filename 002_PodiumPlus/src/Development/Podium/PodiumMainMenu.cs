@@ -1432,11 +1432,11 @@ namespace SelriNia.Podium
 		{
 			if(ProgramSettings.IsSystemSteeringWheel)
 			{
-				Help.ShowHelp(MainForm, System.IO.Directory.GetCurrentDirectory() + "\\PodiumPlusSWIS10.chm");
+				Help.ShowHelp(MainForm, ProgramSettings.WorkingDirectory + "\\PodiumPlusSWIS10.chm");
 			}
 			else
 			{
-                Help.ShowHelp(MainForm, System.IO.Directory.GetCurrentDirectory() + "\\PodiumPlusRCA40.chm");
+                Help.ShowHelp(MainForm, ProgramSettings.WorkingDirectory + "\\PodiumPlusRCA40.chm");
 			}
 		}
 		private void mnuHelpAbout_OnClick(object sender, EventArgs e)
