@@ -225,6 +225,18 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void RenamingACircuitKeepsTheOpenSessionNamedAfterIt()
+		{
+			WriteSession(m_data + "Oulton/Oulton.pdm", new[] { 6000 }, 20);
+			Start();
+			Select("Oulton", "Oulton", "Run 1 Lap 01");
+			ContextClick("mnuCurrentLap");
+			Select("Oulton");
+			Rename("Oulton Park");
+			Assert.Equal(m_data + "Oulton Park/Oulton.pdm", m_form.CurrentLap.Session);
+		}
+
+		[Fact]
 		public void DeletingTheSessionAndCircuitOfTheOpenLapClosesIt()
 		{
 			WriteSession(m_data + "Oulton/s2.pdm", new[] { 6000 }, 20);

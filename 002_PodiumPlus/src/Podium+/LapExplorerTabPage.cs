@@ -467,6 +467,11 @@ namespace SelriNia.Podium
 					MainForm.ShowNotesTab();
 					break;
 				case LapExplorerButton.Refresh:
+					if (m_lap == null || m_activenode == null)
+					{
+						RefreshTree();
+						break;
+					}
 					string oldcircuit = m_lap.Circuit;
 					string oldsession = m_lap.Session;
 					LapInfo oldlap = m_lap.Lap;
@@ -1133,7 +1138,7 @@ namespace SelriNia.Podium
 				{
 					LapSpecification ls = MainForm.CurrentLap;
 					ls.Circuit = newCircuit;
-					ls.Session = ls.Session.Replace(oldCircuit, newCircuit);
+					ls.Session = SessionFile.FileName(ProgramSettings.DataPath, newCircuit, Path.GetFileNameWithoutExtension(ls.Session));
 					MainForm.CurrentLap = ls;
 				}
 
@@ -1141,7 +1146,7 @@ namespace SelriNia.Podium
 				{
 					LapSpecification ls = MainForm.ReferenceLap;
 					ls.Circuit = newCircuit;
-					ls.Session = ls.Session.Replace(oldCircuit, newCircuit);
+					ls.Session = SessionFile.FileName(ProgramSettings.DataPath, newCircuit, Path.GetFileNameWithoutExtension(ls.Session));
 					MainForm.ReferenceLap = ls;
 				}
 
