@@ -63,7 +63,14 @@ namespace SelriNia.Podium
 			m_workingdirectory=System.IO.Directory.GetCurrentDirectory();
 
 			string path=PATH_ROOT+PATH_CURRENT_VERSION;
-			m_keysettings=Registry.LocalMachine.OpenSubKey(path,true);
+			try
+			{
+				m_keysettings=Registry.LocalMachine.OpenSubKey(path,true);
+			}
+			catch(System.Security.SecurityException)
+			{
+				m_keysettings=Registry.LocalMachine.OpenSubKey(path);
+			}
 
 			// initialize registry settings if they don't exist
 			if(m_keysettings==null)
