@@ -309,6 +309,13 @@ namespace SelriNia.Podium
                         // read requested data
                         RCA40DumpFile dump_file = new RCA40DumpFile(this.ReadData(blocks));
 
+                        // save memory dump to file
+                        string filename = ProgramSettings.DataPath + DUMP_FILE;
+                        dump_file.Save(filename);
+
+                        // convert memory dump to session data
+                        m_memorydump = dump_file.ToSessionFile();
+
                         // read parameters from data logger
                         this.ReadParameters(); // --> m_parameters
                         // create a class from the data
@@ -329,13 +336,6 @@ namespace SelriNia.Podium
                         
                         // send command to clear uploaded data buffers in data logger
                         SerialPort.Output(CLEAR_UPLOAD_COMMAND);
-
-                        // save memory dump to file
-                        string filename = ProgramSettings.DataPath + DUMP_FILE;
-                        dump_file.Save(filename);
-
-                        // convert memory dump to session data
-                        m_memorydump = dump_file.ToSessionFile();
 
                         break;
 
@@ -713,6 +713,10 @@ namespace SelriNia.Podium
                     {
                         tries++;
                     }
+                }
+                if (!success)
+                {
+                    throw new Exception(ResMgr.GetString("errDataDownload"));
                 }
             }
             catch // propagate the exception

@@ -156,6 +156,19 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(180, written[11]);
 		}
 
+		[Fact]
+		public void RCA40ParametersRefusedByTheLoggerAreReportedAsFailed()
+		{
+			Start("swis10", 1, SWIS10Parameters());	// answers 'n' to the RCA40's product code
+			RCA40DataTransferDialog transfer = new RCA40DataTransferDialog();
+			transfer.Action = RCA40DataTransferDialog.DataTransfer.WriteParameters;
+			transfer.Parameters = new RCA40ParameterFrame(RCA40Parameters());
+			DialogResult result = DialogResult.None;
+			Drive(delegate { result = transfer.ShowDialog(); });
+			Assert.Equal(DialogResult.Abort, result);
+			Assert.Equal(new[] { "MessageBoxForm: " + Text("errDownloadFailed") + Text("errDataDownload") }, TestHost.Messages);
+		}
+
 		// Saves a memory dump as a session the way the download does after the transfer, and reads it back.
 		SessionFile SaveSession(byte[,] dump)
 		{
