@@ -439,6 +439,8 @@ namespace SelriNia.Podium
 				// 
 				// Draw map
 				m_map = m_circuitmap.Points(x1,y1,x2,y2);
+				if (m_cursor >= m_map.Length) m_cursor = m_map.Length - 1;
+				if (m_cursor < 0) m_cursor = 0;
 				g.DrawCurve(pen,m_map);
 
 				// 
