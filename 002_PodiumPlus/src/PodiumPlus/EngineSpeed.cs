@@ -37,7 +37,7 @@ namespace SelriNia.Podium {
         
         public static bool operator ==(SelriNia.Podium.EngineSpeed left, SelriNia.Podium.EngineSpeed right) {
             if ((object)left == null) {
-                return false;
+                return (object)right == null;
             }
             return left.Equals(((object)(right)));
         }
@@ -84,7 +84,7 @@ namespace SelriNia.Podium {
         private static int GetTicksFromSpeed(int speed) {
             int ticks = 0;
             if ((speed != 0)) {
-                ticks = (7500000 * 2) / (speed * SelriNia.Podium.EngineSpeedInput.Pulses);
+                ticks = (7500000 * 2) / (speed * (SelriNia.Podium.EngineSpeedInput.TwoTurns ? 1 : SelriNia.Podium.EngineSpeedInput.Pulses));
             }
             return ticks;
         }
