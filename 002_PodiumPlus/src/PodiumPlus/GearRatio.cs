@@ -46,7 +46,7 @@ namespace SelriNia.Podium {
         
         public static bool operator ==(SelriNia.Podium.GearRatio left, SelriNia.Podium.GearRatio right) {
             if ((object)left == null) {
-                return false;
+                return (object)right == null;
             }
             return left.Equals(((object)(right)));
         }
@@ -75,7 +75,7 @@ namespace SelriNia.Podium {
         public static SelriNia.Podium.GearRatio operator -(SelriNia.Podium.GearRatio left, SelriNia.Podium.GearRatio right) {
             float num = ((left.Numerator * right.Denominator) - (left.Denominator * right.Numerator));
             float den = (left.Denominator * right.Denominator);
-            SelriNia.Podium.GearRatio result = new SelriNia.Podium.GearRatio(num, den);
+            SelriNia.Podium.GearRatio result = new SelriNia.Podium.GearRatio(num / right.Denominator, den / right.Denominator);
             return result;
         }
         
@@ -83,7 +83,7 @@ namespace SelriNia.Podium {
             float num = ((left.Numerator * right.Denominator) 
                         + (left.Denominator * right.Numerator));
             float den = (left.Denominator * right.Denominator);
-            SelriNia.Podium.GearRatio result = new SelriNia.Podium.GearRatio(num, den);
+            SelriNia.Podium.GearRatio result = new SelriNia.Podium.GearRatio(num / right.Denominator, den / right.Denominator);
             return result;
         }
         
