@@ -381,8 +381,9 @@ public class GraphTabPage : System.Windows.Forms.TabPage
 	{	if (XAxisStyle == XAxisStyles.Distance)
 			m_cursor = distance;
 		else
-		{	int sample = m_currentlapdata.GetSampleFromDistance(distance);
-			m_cursor = m_currentlapdata.LapTime[sample].Seconds;
+		{	LapData data = m_currentlapdata != null ? m_currentlapdata : m_referencelapdata;
+			int sample = data.GetSampleFromDistance(distance);
+			m_cursor = data.LapTime[sample].Seconds;
 		}
 
 		this.UpdateCursorPosition();
@@ -969,16 +970,17 @@ public class GraphTabPage : System.Windows.Forms.TabPage
 
 			// check if new samples are required
 			if (ZoomLevel != ZoomLevels.Normal)
-			{	if (m_xaxis.Style == XAxisStyles.Distance)
-				{	if ((m_cursor == m_xaxis.Minimum && m_cursor > CurrentLapData.LapDistance.Minimum.Distance) ||
-						(m_cursor == m_xaxis.Maximum && m_cursor < CurrentLapData.LapDistance.Maximum.Distance))
+			{	LapData data = CurrentLapData != null ? CurrentLapData : ReferenceLapData;
+				if (m_xaxis.Style == XAxisStyles.Distance)
+				{	if ((m_cursor == m_xaxis.Minimum && m_cursor > data.LapDistance.Minimum.Distance) ||
+						(m_cursor == m_xaxis.Maximum && m_cursor < data.LapDistance.Maximum.Distance))
 					{	RefreshGraphs();
 						m_tracking = false;
 					}
 				}
 				else
-				{	if ((m_cursor == m_xaxis.Minimum && m_cursor > CurrentLapData.LapTime.Minimum.Seconds) ||
-						(m_cursor == m_xaxis.Maximum && m_cursor < CurrentLapData.LapTime.Maximum.Seconds))
+				{	if ((m_cursor == m_xaxis.Minimum && m_cursor > data.LapTime.Minimum.Seconds) ||
+						(m_cursor == m_xaxis.Maximum && m_cursor < data.LapTime.Maximum.Seconds))
 					{	RefreshGraphs();
 						m_tracking = false;
 					}
