@@ -552,6 +552,7 @@ namespace SelriNia.Podium{
 			}
 			set{
 				m_parameterframe[ADDR_BRIGHT_SET] = value;
+				UpdateParameterLRC();
 			}
 		}
 		#endregion
