@@ -157,6 +157,33 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void SWIS10SetupWithAnEmptyGearBoxSaysSoAndStaysOpen()
+		{
+			Start("swis10", 1, SWIS10Parameters());
+			bool open = false;
+			Exception thrown = null;
+			Drive(delegate { MenuClick(4, 0); }, delegate(Form form)
+			{
+				if (!(form is SetupSWIS10Dialog)) return false;
+				Find(form, "txtGear7").Text = "";
+				try
+				{
+					Click(form, "btnOK");
+				}
+				catch (Exception e)
+				{
+					thrown = e;
+				}
+				open = form.Visible;
+				form.Close();
+				return true;
+			});
+			Assert.Null(thrown);
+			Assert.True(open);
+			Assert.Equal(new[] { "MessageBoxForm: " + Assert.Throws<FormatException>(() => byte.Parse("")).Message }, TestHost.Messages);
+		}
+
+		[Fact]
 		public void RCA40ParametersRefusedByTheLoggerAreReportedAsFailed()
 		{
 			Start("swis10", 1, SWIS10Parameters());	// answers 'n' to the RCA40's product code

@@ -1282,6 +1282,7 @@ namespace SelriNia.Podium
 			this.txtGear8.TabIndex = 16;
 			this.txtGear8.Text = "008";
 			this.txtGear8.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+			this.txtGear8.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtGear_OnKeyPress);
 			// 
 			// lblGear7
 			// 
@@ -1301,6 +1302,7 @@ namespace SelriNia.Podium
 			this.txtGear7.TabIndex = 14;
 			this.txtGear7.Text = "007";
 			this.txtGear7.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+			this.txtGear7.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtGear_OnKeyPress);
 			// 
 			// lblGear6
 			// 
@@ -1983,7 +1985,16 @@ namespace SelriNia.Podium
 				return;
 			}
 
-			EncodeParameterFrame();
+			try
+			{
+				EncodeParameterFrame();
+			}
+			catch( Exception e2 )
+			{
+				MessageBox.Show( e2.Message, ResMgr.GetString( "ProgramName" ),
+					MessageBoxButtons.OK, MessageBoxIcon.Error );
+				return;
+			}
 			SWIS10DataTransferDialog dlgDT = new SWIS10DataTransferDialog();
 			dlgDT.Action = SWIS10DataTransferDialog.DataTransfer.WriteParameters;
 			dlgDT.ShowProgressBar = false;
