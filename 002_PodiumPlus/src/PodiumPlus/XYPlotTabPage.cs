@@ -165,6 +165,10 @@ namespace SelriNia.Podium
         /// <param name="xyplot">The XYPlotPanel to update.</param>
         private void SetXYPlotData(XYPlotPanel xyplot)
         {
+            if (this.CurrentLapData == null && this.ReferenceLapData == null)
+            {
+                return;
+            }
             float totalminx = float.MaxValue;
             float totalmaxx = float.MinValue;
             float totalminy = float.MaxValue;
