@@ -541,6 +541,9 @@ namespace SelriNia.Podium
 						{
 							// Count this as another try
 							i++;
+							// Clear input port
+							byte[] stale;
+							SerialPort.Input(out stale);
 							break;
 						}
 					}
@@ -664,7 +667,8 @@ namespace SelriNia.Podium
 				while(SerialPort.InBufferCount != (m_rxblocksize+1))
 				{
 					System.Windows.Forms.Application.DoEvents();
-					if(m_ticks > 1)
+					// Allow for the time the block takes at the baud rate (10 bits per byte)
+					if(m_ticks > 1 + ((m_rxblocksize+1) * 10 * 1000) / (SerialPort.Rate * tmrTimeout.Interval))
 					{
 						retry = true;
 						tries++;
