@@ -45,7 +45,8 @@ namespace SelriNia.Podium
 						points[k] = temp[k];
 					}
 				}
-				g.DrawCurve(Pen, points, 0);
+				if (points.Length >= 2)
+					g.DrawCurve(Pen, points, 0);
 			}
 		}
 	}
