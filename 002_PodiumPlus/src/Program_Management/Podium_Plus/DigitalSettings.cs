@@ -53,9 +53,19 @@ namespace SelriNia.Podium {
 
 		static DigitalSettings() {
             string keyname = ProgramSettings.Key + PATH_DIGITAL;
-            m_keydigital = Registry.LocalMachine.OpenSubKey (keyname, true);
+            try {
+                m_keydigital = Registry.LocalMachine.OpenSubKey (keyname, true);
+            } catch (System.Security.SecurityException) {
+                m_keydigital = Registry.LocalMachine.OpenSubKey (keyname, false);
+            }
             if (m_keydigital == null) {
-                m_keydigital = Registry.LocalMachine.CreateSubKey (keyname);
+                try {
+                    m_keydigital = Registry.LocalMachine.CreateSubKey (keyname);
+                } catch (UnauthorizedAccessException) {
+                    m_keydigital = null;
+                } catch (System.Security.SecurityException) {
+                    m_keydigital = null;
+                }
 
                 if (m_keydigital != null) {
                     EngineSpeedAutofit		= DEFAULT_ENGINE_SPEED_AUTOFIT;
