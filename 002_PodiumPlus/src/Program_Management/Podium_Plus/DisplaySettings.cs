@@ -61,7 +61,7 @@ namespace SelriNia.Podium {
 				float retvalue = DEFAULT_HORIZONTAL_PROPORTION;
 
 				if (m_keydisplay != null) {
-					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_HORIZONTAL_PROPORTION)));
+					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_HORIZONTAL_PROPORTION, retvalue.ToString())));
 					if (retvalue < MIN_PROPORTION || retvalue > MAX_PROPORTION) {
 						retvalue = DEFAULT_HORIZONTAL_PROPORTION;
 					}
@@ -85,7 +85,7 @@ namespace SelriNia.Podium {
                 float retvalue = DEFAULT_LEFT_VERTICAL_PROPORTION;
 
 				if (m_keydisplay != null) {
-					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_LEFT_VERTICAL_PROPORTION)));
+					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_LEFT_VERTICAL_PROPORTION, retvalue.ToString())));
 					if (retvalue < MIN_PROPORTION || retvalue > MAX_PROPORTION) {
                         retvalue = DEFAULT_LEFT_VERTICAL_PROPORTION;
 					}
@@ -109,7 +109,7 @@ namespace SelriNia.Podium {
 				float retvalue = 0.5f;
 
 				if (m_keydisplay != null) {
-					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_RIGHT_VERTICAL_PROPORTION)));
+					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_RIGHT_VERTICAL_PROPORTION, retvalue.ToString())));
 					if (retvalue < MIN_PROPORTION || retvalue > MAX_PROPORTION) {
 						retvalue = 0.5f;
 					}
@@ -133,7 +133,7 @@ namespace SelriNia.Podium {
 				Color retvalue = Color.Blue;
 
 				if (m_keydisplay != null) {
-					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_CURRENT_LAP_COLOUR)));
+					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_CURRENT_LAP_COLOUR, retvalue.ToArgb())));
 				}
 
 				return retvalue;
@@ -150,7 +150,7 @@ namespace SelriNia.Podium {
 				Color retvalue = Color.Red;
 
 				if (m_keydisplay != null) {
-					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_REFERENCE_LAP_COLOUR)));
+					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_REFERENCE_LAP_COLOUR, retvalue.ToArgb())));
 				}
 
 				return retvalue;
@@ -167,7 +167,7 @@ namespace SelriNia.Podium {
 				Color retvalue = Color.Black;
 
 				if (m_keydisplay != null) {
-					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_DIFFERENCE_COLOUR)));
+					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_DIFFERENCE_COLOUR, retvalue.ToArgb())));
 				}
 
 				return retvalue;
@@ -184,7 +184,7 @@ namespace SelriNia.Podium {
 				Color retvalue = Color.DarkGray;
 
 				if (m_keydisplay != null) {
-					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_MAP_TRACK_COLOUR)));
+					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_MAP_TRACK_COLOUR, retvalue.ToArgb())));
 				}
 
 				return retvalue;
@@ -201,7 +201,7 @@ namespace SelriNia.Podium {
 				Color retvalue = Color.Purple;
 
 				if (m_keydisplay != null) {
-					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_MAP_SEGMENT_COLOUR)));
+					retvalue = Color.FromArgb((int)(m_keydisplay.GetValue(KEY_MAP_SEGMENT_COLOUR, retvalue.ToArgb())));
 				}
 
 				return retvalue;
