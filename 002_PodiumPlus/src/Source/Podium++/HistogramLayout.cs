@@ -147,7 +147,7 @@ namespace SelriNia.Podium
 				}
 			}
 
-			if ( hp.ReferenceLapHistogram != null && hp.Properties.Overlay )
+			if ( hp.CurrentLapHistogram != null && hp.ReferenceLapHistogram != null && hp.Properties.Overlay )
 			{
 				hp.ReferenceLapHistogram.Frame = rcHist;
 				float max = Math.Max( hp.CurrentLapHistogram.Maximum, hp.ReferenceLapHistogram.Maximum );
@@ -172,7 +172,7 @@ namespace SelriNia.Podium
 					g.DrawString(" " + string.Format("{0:0.00}s",diff), hp.Font, Brushes.Black, p);
 				}
 			}
-			else
+			else if ( hp.CurrentLapHistogram != null )
 			{
 				// Print extra information such as time and percentage
 
@@ -192,7 +192,7 @@ namespace SelriNia.Podium
 				}
 			}
 
-			for (int i=0; i<hp.CurrentLapHistogram.Bins.Length-1; i++)
+			for (int i=0; hp.CurrentLapHistogram != null && i<hp.CurrentLapHistogram.Bins.Length-1; i++)
 			{
 				g.DrawLine(bp,
 					rcData.Left-AXIS_MARGIN, hp.CurrentLapHistogram.Bins[i].Frame.Bottom,
@@ -205,7 +205,7 @@ namespace SelriNia.Podium
 			int y = frame.Bottom - hp.Font.Height;
 			g.DrawString(hp.Label, hp.Font, Brushes.Black, frame.Left, y, sfLeft);
        
-			int top1st = hp.CurrentLapHistogram.Bins[0].Frame.Top;
+			int top1st = hp.CurrentLapHistogram != null ? hp.CurrentLapHistogram.Bins[0].Frame.Top : rcData.Top;
 			if (hp.IsFiltered)
 			{
 				g.DrawString(hp.Units + " *", hp.Font, Brushes.Black, frame.Left, top1st, sfLeft);
