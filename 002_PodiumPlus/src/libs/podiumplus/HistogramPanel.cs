@@ -944,7 +944,7 @@ namespace SelriNia.Podium
 			}
 			
 			// If the reference lap histogram exists and they are viewing the overlay style
-			if (ReferenceLapHistogram != null && Properties.Overlay)
+			if (CurrentLapHistogram != null && ReferenceLapHistogram != null && Properties.Overlay)
 			{
 				// Calculate the scale and draw the reference lap histogram
 				ReferenceLapHistogram.Frame = histframe;
@@ -991,7 +991,7 @@ namespace SelriNia.Podium
 			}
 			// Otherwise, just display the histograms total amount of time in the area 
 			// to the right of the histogram
-			else
+			else if (CurrentLapHistogram != null)
 			{
 				foreach(HistogramBin bin in CurrentLapHistogram.Bins)
 				{
@@ -1012,7 +1012,7 @@ namespace SelriNia.Podium
 			}
 			
 			// Draw the axis
-			for(int i=0; i<CurrentLapHistogram.Bins.Length-1; i++)
+			for(int i=0; CurrentLapHistogram != null && i<CurrentLapHistogram.Bins.Length-1; i++)
 			{
 				g.DrawLine(borderPen, LeftMargin-AXIS_MARGIN, 
 					CurrentLapHistogram.Bins[i].Frame.Bottom, 
@@ -1025,7 +1025,8 @@ namespace SelriNia.Podium
 			center.Alignment    = StringAlignment.Near;
 			int labelheight     = Height-Font.Height;
 			g.DrawString(Label, Font, Brushes.Black, 0, labelheight, center);    					
-			int unitheight      = CurrentLapHistogram.Bins[0].Frame.Top;
+			int unitheight      = CurrentLapHistogram != null ? 
+				CurrentLapHistogram.Bins[0].Frame.Top : histframe.Top;
 			if (IsFiltered)
 			{
 				g.DrawString(Units + " *", Font, Brushes.Black, 0, unitheight, center);
