@@ -451,6 +451,7 @@ namespace SelriNia.Podium
                         if (m_ticks > 0)
                         {
                             tries++;
+                            ClearInputPort();
                             break;
                         }
                     }
