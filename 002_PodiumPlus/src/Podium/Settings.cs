@@ -133,7 +133,14 @@ namespace SelriNia.Podium
 		static HistogramSettings()
 		{
 			string path = ProgramSettings.Key + PATH_HISTOGRAMS;
-			m_keyhistograms = Registry.LocalMachine.OpenSubKey(path, true);
+			try
+			{
+				m_keyhistograms = Registry.LocalMachine.OpenSubKey(path, true);
+			}
+			catch (System.Security.SecurityException)
+			{
+				m_keyhistograms = Registry.LocalMachine.OpenSubKey(path);
+			}
 			if (null == m_keyhistograms)
 			{
 				m_keyhistograms = Registry.LocalMachine.CreateSubKey(path);

@@ -43,7 +43,14 @@ namespace SelriNia.Podium
 			// Create or open the circuits subkey
 			string text;
 			text = ProgramSettings.Key + PATH_CIRCUITS;
-			m_keycircuits = Registry.LocalMachine.OpenSubKey(text, true);
+			try
+			{
+				m_keycircuits = Registry.LocalMachine.OpenSubKey(text, true);
+			}
+			catch (System.Security.SecurityException)
+			{
+				m_keycircuits = Registry.LocalMachine.OpenSubKey(text);
+			}
 			if (m_keycircuits == null)
 			{
 				m_keycircuits = Registry.LocalMachine.CreateSubKey(text);

@@ -163,7 +163,14 @@ namespace SelriNia.Podium
 		static AnalogueSettings()
 		{
 			string keypath = ProgramSettings.Key+PATH_ANALOGUE;
-			m_keyanalogue = Registry.LocalMachine.OpenSubKey(keypath, true);
+			try
+			{
+				m_keyanalogue = Registry.LocalMachine.OpenSubKey(keypath, true);
+			}
+			catch (System.Security.SecurityException)
+			{
+				m_keyanalogue = Registry.LocalMachine.OpenSubKey(keypath);
+			}
 			// Create entries if it doesn't already exist...
 			if (m_keyanalogue == null)
 			{

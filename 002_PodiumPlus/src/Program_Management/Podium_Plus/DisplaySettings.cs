@@ -37,7 +37,11 @@ namespace SelriNia.Podium {
 
 		static DisplaySettings() {
 			string keyname = ProgramSettings.Key + PATH_DISPLAY;
-			m_keydisplay = Registry.LocalMachine.OpenSubKey(keyname, true);
+			try {
+				m_keydisplay = Registry.LocalMachine.OpenSubKey(keyname, true);
+			} catch (System.Security.SecurityException) {
+				m_keydisplay = Registry.LocalMachine.OpenSubKey(keyname);
+			}
 			if (m_keydisplay == null) {
 				m_keydisplay = Registry.LocalMachine.CreateSubKey(keyname);
 
