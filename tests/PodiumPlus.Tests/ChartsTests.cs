@@ -157,6 +157,18 @@ namespace SelriNia.Podium.Tests
 			Assert.Equal(new[] { 10f, 50f }, new[] { graph.MinimumX, graph.MaximumX });	// the cursor +- a quarter lap, to tens
 		}
 
+		[Fact]
+		public void AGraphAddedAfterAnEarlierPageClosedIsShown()
+		{
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewHistograms"), WheelSpeedInput.Name);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), WheelSpeedInput.Name);
+			Choose(((Control)Charts.Histograms.Histograms[0]).ContextMenu, Text("mnuClose"));
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewHistograms"), EngineSpeedInput.Name);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewGraphs"), EngineSpeedInput.Name);
+			Assert.Same(Charts.Graphs, Charts.SelectedTab);
+			Assert.Empty(Messages);
+		}
+
 		static string[] Row(ListViewItem item)
 		{
 			return item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text).ToArray();
@@ -267,6 +279,18 @@ namespace SelriNia.Podium.Tests
 			Choose(((ReportTabPage)reports.SelectedTab).ListView.ContextMenu, Text("mnuClose"));
 			Assert.Equal(Text("tabSpeedReport"), reports.SelectedTab.Text);
 			Assert.True(reports.SelectedTab.Visible);
+		}
+
+		[Fact]
+		public void SplitReportOfASessionOfInLapsShowsNoLaps()
+		{
+			string file = WriteSession(data + "Circle/out.pdm", new[] { 120000, 120000 }, 40);
+			SessionFile session = new SessionFile(file);
+			session.Read();
+			form.CurrentLap = new LapSpecification("Circle", file, session.GetLapDetails()[0]);
+			Choose(form.Menu, Text("mnuView"), Text("mnuViewReports"), Text("tabSplitReport"));
+			Assert.Empty(Messages);
+			Assert.Equal(2, ((ReportTabPage)ReportTabControl.Instance().SelectedTab).ListView.Items.Count);	// the fastest rolling and ideal laps
 		}
 
 		[Fact]

@@ -225,6 +225,18 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
+		public void RenamingACircuitKeepsTheOpenSessionNamedAfterIt()
+		{
+			WriteSession(m_data + "Oulton/Oulton.pdm", new[] { 6000 }, 20);
+			Start();
+			Select("Oulton", "Oulton", "Run 1 Lap 01");
+			ContextClick("mnuCurrentLap");
+			Select("Oulton");
+			Rename("Oulton Park");
+			Assert.Equal(m_data + "Oulton Park/Oulton.pdm", m_form.CurrentLap.Session);
+		}
+
+		[Fact]
 		public void DeletingTheSessionAndCircuitOfTheOpenLapClosesIt()
 		{
 			WriteSession(m_data + "Oulton/s2.pdm", new[] { 6000 }, 20);
@@ -375,8 +387,17 @@ namespace SelriNia.Podium.Tests
 			Start();
 			Drive(delegate { MenuClick(5, 2); });
 			Assert.Equal(new[] { "HelpAboutDialog: " + Text("frmHelpAbout") }, Messages);
-			Drive(delegate { MenuClick(5, 0); });
-			Assert.Contains(Path.Combine(Directory.GetCurrentDirectory(), "PodiumPlusRCA40.chm"), Messages[1]);
+			string cwd = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(m_data);	// as a file dialog leaves it
+			try
+			{
+				Drive(delegate { MenuClick(5, 0); });
+			}
+			finally
+			{
+				Directory.SetCurrentDirectory(cwd);
+			}
+			Assert.Contains(Path.Combine(cwd, "PodiumPlusRCA40.chm"), Messages[1]);
 		}
 
 		[Fact]
