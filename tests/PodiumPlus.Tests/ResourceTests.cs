@@ -21,7 +21,7 @@ namespace SelriNia.Podium.Tests
 				root = Path.GetDirectoryName(root);
 			}
 			// Keys in the code, and the toolbar tooltips built at run time ("btnMain" + index, ...)
-			List<string> keys = new[] { "001_CircuitMap", "002_PodiumPlus" }
+			List<string> keys = new[] { "SelriNia.Podium" }
 				.SelectMany(dir => Directory.GetFiles(Path.Combine(root, dir), "*.cs", SearchOption.AllDirectories))
 				.SelectMany(file => Regex.Matches(File.ReadAllText(file), @"GetString\(\s*""(\w+)""\s*\)").Cast<Match>())
 				.Select(m => m.Groups[1].Value)
