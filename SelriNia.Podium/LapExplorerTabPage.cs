@@ -587,7 +587,7 @@ namespace SelriNia.Podium
 
 						if ((li.Run == lap.Run) && (li.Number == lap.Number))
 						{
-							// Fix for RCA-25
+							// An in-lap is shown as the lap after the one it follows
 							if (li.Time.IsInLap)
 							{
 								li.Number += 1;
