@@ -48,7 +48,7 @@ namespace SelriNia.Podium {
 				if (m_keydisplay != null) {
 					HorizontalProportion	= DEFAULT_HORIZONTAL_PROPORTION;
                     LeftVerticalProportion	= DEFAULT_LEFT_VERTICAL_PROPORTION;
-                    RightVerticalProportion	= 0.5f;
+                    RightVerticalProportion	= DEFAULT_RIGHT_VERTICAL_PROPORTION;
 					CurrentLapColour		= Color.Blue;
 					ReferenceLapColour		= Color.Red;
 					DifferenceColour		= Color.Black;
@@ -110,12 +110,12 @@ namespace SelriNia.Podium {
 
 		public static float RightVerticalProportion {
 			get {
-				float retvalue = 0.5f;
+				float retvalue = DEFAULT_RIGHT_VERTICAL_PROPORTION;
 
 				if (m_keydisplay != null) {
 					retvalue = float.Parse((string)(m_keydisplay.GetValue(KEY_RIGHT_VERTICAL_PROPORTION, retvalue.ToString())));
 					if (retvalue < MIN_PROPORTION || retvalue > MAX_PROPORTION) {
-						retvalue = 0.5f;
+						retvalue = DEFAULT_RIGHT_VERTICAL_PROPORTION;
 					}
 				}
 
@@ -124,7 +124,7 @@ namespace SelriNia.Podium {
 			set {
 				if (m_keydisplay != null) {
 					if (value < MIN_PROPORTION || value > MAX_PROPORTION) {
-						value = 0.5f;
+						value = DEFAULT_RIGHT_VERTICAL_PROPORTION;
 					}
 
 					m_keydisplay.SetValue(KEY_RIGHT_VERTICAL_PROPORTION, string.Format("{0:0.00}", value));

@@ -26,9 +26,9 @@ namespace SelriNia.Podium {
                 int rpm = 0;
                 if ((this.m_ticks != 0) && (this.m_pulses != 0)) {
                     if (SelriNia.Podium.EngineSpeedInput.TwoTurns) {
-                        rpm = ((7500000 / this.m_ticks) * 2);
+                        rpm = ((TICKS_PER_MINUTE / this.m_ticks) * 2);
                     } else {
-                        rpm = (((7500000 / (this.m_ticks * this.m_pulses)) * 1) * 2);
+                        rpm = (((TICKS_PER_MINUTE / (this.m_ticks * this.m_pulses)) * 1) * 2);
                     }
                 }
                 return rpm;
@@ -84,7 +84,7 @@ namespace SelriNia.Podium {
         private static int GetTicksFromSpeed(int speed) {
             int ticks = 0;
             if ((speed != 0)) {
-                ticks = (7500000 * 2) / (speed * (SelriNia.Podium.EngineSpeedInput.TwoTurns ? 1 : SelriNia.Podium.EngineSpeedInput.Pulses));
+                ticks = (TICKS_PER_MINUTE * 2) / (speed * (SelriNia.Podium.EngineSpeedInput.TwoTurns ? 1 : SelriNia.Podium.EngineSpeedInput.Pulses));
             }
             return ticks;
         }

@@ -889,7 +889,7 @@ namespace SelriNia.Podium
                         }
 
                         // halt if lap overflows
-                        if (start_row + sector_ticks < 0x4000)
+                        if (start_row + sector_ticks < INPUT_ROWS)
                         {
                             // get the num_ticks for this lap
                             int num_ticks = (m_input[start_row, 0x01] * 256)
