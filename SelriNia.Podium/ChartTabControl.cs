@@ -18,13 +18,10 @@ namespace SelriNia.Podium
         private static ChartTabControl m_instance = null;
         private LapData m_currentlapdata;
         private GraphTabPage m_graph = null;
-        private int m_graphindex = -1;
         private HistogramTabPage m_histogram = null;
-        private int m_histogramindex = -1;
         private LapData m_referencelapdata;
         private MapSegment[] m_segments;
         private XYPlotTabPage m_xyplot = null;
-        private int m_xyplotindex = -1;
         #endregion
 
         #region Public members
@@ -222,9 +219,8 @@ namespace SelriNia.Podium
                 m_graph.CurrentLapData = m_currentlapdata;
                 m_graph.ReferenceLapData = m_referencelapdata;
                 m_graph.AddSegmentRange(m_segments);
-                m_graphindex = this.Controls.Count - 1;
             } 
-            this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
+            this.SelectedTab = m_graph;
             m_graph.AddGraph(style);
             MainForm.GraphsChanged();
         }
@@ -244,7 +240,7 @@ namespace SelriNia.Podium
                 }
                 else
                 {
-                    this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
+                    this.SelectedTab = m_graph;
                 }
             }
         }
@@ -299,7 +295,7 @@ namespace SelriNia.Podium
                 if (m_graph != null)
                 {
                     m_graph.XAxisStyle = value;
-                    this.SelectedIndex = m_graphindex = this.Controls.IndexOf(m_graph);
+                    this.SelectedTab = m_graph;
                     MainForm.GraphsChanged();
                 }
             }
@@ -367,9 +363,8 @@ namespace SelriNia.Podium
                 m_histogram.Tag = ChartTabPageStyles.Histogram;
                 m_histogram.CurrentLapData = m_currentlapdata;
                 m_histogram.ReferenceLapData = m_referencelapdata;
-                m_histogramindex = this.Controls.Count - 1;
             }
-            this.SelectedIndex = m_histogramindex = this.Controls.IndexOf(m_histogram);
+            this.SelectedTab = m_histogram;
             m_histogram.AddHistogram(style);
             MainForm.GraphsChanged();
         }
@@ -389,7 +384,7 @@ namespace SelriNia.Podium
                 }
                 else
                 {
-                    this.SelectedIndex = m_histogramindex = this.Controls.IndexOf(m_histogram);
+                    this.SelectedTab = m_histogram;
                 }
             }
         }
@@ -443,9 +438,8 @@ namespace SelriNia.Podium
                 m_xyplot.Style = style;
                 m_xyplot.CurrentLapData = m_currentlapdata;
                 m_xyplot.ReferenceLapData = m_referencelapdata;
-                m_xyplotindex = this.Controls.Count - 1;
             }
-            this.SelectedIndex = m_xyplotindex = this.Controls.IndexOf(m_xyplot);
+            this.SelectedTab = m_xyplot;
             m_xyplot.Style = style;
             MainForm.GraphsChanged();
         }
