@@ -163,14 +163,7 @@ namespace SelriNia.Podium
 		static AnalogueSettings()
 		{
 			string keypath = ProgramSettings.Key+PATH_ANALOGUE;
-			try
-			{
-				m_keyanalogue = Registry.LocalMachine.OpenSubKey(keypath, true);
-			}
-			catch (System.Security.SecurityException)
-			{
-				m_keyanalogue = Registry.LocalMachine.OpenSubKey(keypath);
-			}
+			m_keyanalogue = ProgramSettings.OpenKey(keypath);
 			// Create entries if it doesn't already exist...
 			if (m_keyanalogue == null)
 			{

@@ -43,14 +43,7 @@ namespace SelriNia.Podium
 			// Create or open the circuits subkey
 			string text;
 			text = ProgramSettings.Key + PATH_CIRCUITS;
-			try
-			{
-				m_keycircuits = Registry.LocalMachine.OpenSubKey(text, true);
-			}
-			catch (System.Security.SecurityException)
-			{
-				m_keycircuits = Registry.LocalMachine.OpenSubKey(text);
-			}
+			m_keycircuits = ProgramSettings.OpenKey(text);
 			if (m_keycircuits == null)
 			{
 				m_keycircuits = Registry.LocalMachine.CreateSubKey(text);

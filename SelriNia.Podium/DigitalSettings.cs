@@ -53,11 +53,7 @@ namespace SelriNia.Podium {
 
 		static DigitalSettings() {
             string keyname = ProgramSettings.Key + PATH_DIGITAL;
-            try {
-                m_keydigital = Registry.LocalMachine.OpenSubKey (keyname, true);
-            } catch (System.Security.SecurityException) {
-                m_keydigital = Registry.LocalMachine.OpenSubKey (keyname, false);
-            }
+            m_keydigital = ProgramSettings.OpenKey (keyname);
             if (m_keydigital == null) {
                 try {
                     m_keydigital = Registry.LocalMachine.CreateSubKey (keyname);

@@ -37,11 +37,7 @@ namespace SelriNia.Podium {
 
 		static DisplaySettings() {
 			string keyname = ProgramSettings.Key + PATH_DISPLAY;
-			try {
-				m_keydisplay = Registry.LocalMachine.OpenSubKey(keyname, true);
-			} catch (System.Security.SecurityException) {
-				m_keydisplay = Registry.LocalMachine.OpenSubKey(keyname);
-			}
+			m_keydisplay = ProgramSettings.OpenKey(keyname);
 			if (m_keydisplay == null) {
 				m_keydisplay = Registry.LocalMachine.CreateSubKey(keyname);
 

@@ -133,14 +133,7 @@ namespace SelriNia.Podium
 		static HistogramSettings()
 		{
 			string path = ProgramSettings.Key + PATH_HISTOGRAMS;
-			try
-			{
-				m_keyhistograms = Registry.LocalMachine.OpenSubKey(path, true);
-			}
-			catch (System.Security.SecurityException)
-			{
-				m_keyhistograms = Registry.LocalMachine.OpenSubKey(path);
-			}
+			m_keyhistograms = ProgramSettings.OpenKey(path);
 			if (null == m_keyhistograms)
 			{
 				m_keyhistograms = Registry.LocalMachine.CreateSubKey(path);

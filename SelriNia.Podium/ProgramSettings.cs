@@ -63,14 +63,7 @@ namespace SelriNia.Podium
 			m_workingdirectory=System.IO.Directory.GetCurrentDirectory();
 
 			string path=PATH_ROOT+PATH_CURRENT_VERSION;
-			try
-			{
-				m_keysettings=Registry.LocalMachine.OpenSubKey(path,true);
-			}
-			catch(System.Security.SecurityException)
-			{
-				m_keysettings=Registry.LocalMachine.OpenSubKey(path);
-			}
+			m_keysettings=OpenKey(path);
 
 			// initialize registry settings if they don't exist
 			if(m_keysettings==null)
@@ -92,6 +85,25 @@ namespace SelriNia.Podium
 					SaveLayoutOnExit=DEFAULT_SAVE_LAYOUT;
 					ResetSessionsToday();
 				}
+			}
+		}
+
+		#endregion
+
+		#region registry keys
+
+		/// <summary>
+		/// Opens a key of the machine's settings for writing, or read only where writing is refused.
+		/// </summary>
+		public static RegistryKey OpenKey(string path)
+		{
+			try
+			{
+				return Registry.LocalMachine.OpenSubKey(path,true);
+			}
+			catch(System.Security.SecurityException)
+			{
+				return Registry.LocalMachine.OpenSubKey(path);
 			}
 		}
 
