@@ -158,7 +158,7 @@ namespace SelriNia.Podium
 			int row = 2;
 			foreach(GraphPanel.YAxisStyles style in m_values)
 			{
-				if (style == GraphPanel.YAxisStyles.TimeDifference) 
+				if (style == GraphPanel.YAxisStyles.TimeDifference && m_currentlapvalues != null)
 				{
 					LapTime reftime = new LapTime(0);
 					if (m_referencelapvalues != null) 

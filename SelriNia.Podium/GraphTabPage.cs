@@ -439,6 +439,10 @@ public class GraphTabPage : System.Windows.Forms.TabPage
 			m_xaxis.Units = xdata.Units;
 			m_xaxis.Name = xdata.Name;
 
+			// no current lap: no time difference to draw
+			if (CurrentLapData == null)
+				return;
+
 			AxisData ydata = new AxisData();
 			TimeDifferenceArray timedifference;
 			if (ReferenceLapData != null)

@@ -256,13 +256,14 @@ namespace SelriNia.Podium.Tests
 		}
 
 		[Fact]
-		public void DeletingTheOpenLapsSessionWithSplitSpeedAndSummaryReportsShown()
+		public void DeletingTheOpenLapsSessionWithSplitSpeedAndSummaryReportsAndATimeDifferenceGraphShown()
 		{
 			SessionDetailsFile.Write(SessionDetailsFile.Read("Oulton", "s1"));
 			Start();
 			Select("Oulton", "s1", "Run 1 Lap 01");
 			ContextClick("mnuCurrentLap");
 			ContextClick("mnuReferenceLap");
+			ChartTabControl.Instance().AddGraph(GraphPanel.YAxisStyles.TimeDifference);
 			foreach (ReportTabPage.ReportStyles style in new[] { ReportTabPage.ReportStyles.Split, ReportTabPage.ReportStyles.Speed, ReportTabPage.ReportStyles.Summary })
 				ReportTabControl.Instance().AddReport(style);
 			Select("Oulton", "s1");
